@@ -1,0 +1,8 @@
+using System;
+namespace Brivevio.Gestor.Forms
+{
+    public class AbrirLinkEventArgs : EventArgs
+    {
+        public string UrlAbrir { get; set; }
+    }
+}

@@ -1,0 +1,71 @@
+using System;
+using SQLite;
+using System.Collections.ObjectModel;
+using System.IO;
+using System.Linq;
+using Brivevio.Gestor.Forms.Interfaces;
+using Xamarin.Forms;
+
+namespace Brivevio.Gestor.Forms
+{
+    public class UsuarioRespository : IDisposable
+    {
+        SQLiteConnection _conexao;
+        public UsuarioRespository()
+        {
+            var databasePath = DependencyService.Get<IDatabasePath>();
+            _conexao = new SQLiteConnection(Path.Combine(databasePath.DiretorioDb, "Brivevio.db3"), true);
+        }
+
+        public void Insert(Usuario contato)
+        {
+            var existeUsuario = _conexao.Table<Usuario>().Where(s => s.Login.ToLower() == contato.Login.ToLower() && s.Tipo == contato.Tipo).FirstOrDefault();
+            if (existeUsuario != null)
+            {
+                existeUsuario.Foto = contato.Foto;
+                existeUsuario.NomeUsuario = contato.NomeUsuario;
+                existeUsuario.Login = contato.Login;
+                existeUsuario.Senha = contato.Senha;
+
+                _conexao.Update(existeUsuario);
+            }
+            else
+            {
+                _conexao.Insert(contato);
+            }
+
+        }
+
+        public void Update(Usuario contato)
+        {
+            _conexao.Update(contato);
+        }
+
+        public void Delete(Usuario contato)
+        {
+            _conexao.Delete(contato);
+        }
+
+        public ObservableCollection<Usuario> ListarTodos()
+        {
+            ObservableCollection<Usuario> listaUsuario;
+            listaUsuario = new ObservableCollection<Usuario>(_conexao.Table<Usuario>().ToList());
+            return listaUsuario;
+        }
+       
+        public void SetUltimoLogin(Usuario usuarioLogado)
+        {
+            _conexao.Execute("update usuario set UltimoUsuarioLogado=0");
+            _conexao.Execute("update usuario set UltimoUsuarioLogado=1 where Login=?", usuarioLogado.Login);
+        }
+        public void ResetaLogados()
+        {
+            _conexao.Execute("update usuario set UltimoUsuarioLogado=0");            
+        }
+
+        public void Dispose()
+        {
+            _conexao = null;
+        }
+    }
+}
