@@ -15,6 +15,8 @@ using System.Collections.Generic;
 using CancellationTokenSource = System.Threading.CancellationTokenSource;
 using System.Globalization;
 
+[assembly: XamlCompilation(XamlCompilationOptions.Compile)]
+
 namespace Brivevio.Gestor.Forms
 {
     public partial class App : Xamarin.Forms.Application

@@ -1,4 +1,3 @@
-using Plugin.Badge.Abstractions;
 using System;
 using System.Linq;
 using System.Net;

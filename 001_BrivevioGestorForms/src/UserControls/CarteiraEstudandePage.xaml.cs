@@ -7,6 +7,7 @@ using Brivevio.Gestor.Forms.Effects;
 using Brivevio.Gestor.Forms.Interfaces;
 using Xamarin.Essentials;
 using Xamarin.Forms;
+using Xamarin.Forms.Xaml;
 
 namespace Brivevio.Gestor.Forms.UserControls;
 

@@ -86,7 +86,7 @@ namespace Brivevio.Gestor.Forms.UserControls
             OnChangeAccountClicked?.Invoke();
         }
 
-        public void SetUser(Models.Usuario usuario)
+        public void SetUser(Usuario usuario)
         {
             ChangeImage(usuario.QtdMensagemChat);
             this.lblName.Dispatcher.BeginInvokeOnMainThread(() => lblName.Text = "Olá, " + usuario.NomeUsuario);

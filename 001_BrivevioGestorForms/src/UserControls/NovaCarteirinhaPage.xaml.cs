@@ -2,12 +2,22 @@ using System;
 using System.IO;
 using System.Linq;
 using System.Threading.Tasks;
+using ImageCircle.Forms.Plugin.Abstractions;
+using Brivevio;
+using Brivevio.Gestor.Forms;
 using Brivevio.Gestor.Forms.Interfaces;
+using Brivevio.Gestor.Forms.Services;
 using Xamarin.Essentials;
 using Xamarin.Forms;
+using Xamarin.Forms.PlatformConfiguration;
+using Xamarin.Forms.PlatformConfiguration.AndroidSpecific;
+using Xamarin.Forms.Xaml;
+using ZXing.Net.Mobile.Forms;
+using ZXing;
 
 namespace Brivevio.Gestor.Forms.UserControls
 {
+    [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class NovaCarteirinhaPage : ContentPage
     {
         private readonly ICarteirinhaEscola carteirinhaService;
@@ -19,6 +29,9 @@ namespace Brivevio.Gestor.Forms.UserControls
         public NovaCarteirinhaPage()
         {
             InitializeComponent();
+
+            wait.IsVisible = true;
+            wait.IsRunning = true;
 
             imgQrCode.BarcodeOptions = new ZXing.Common.EncodingOptions
             {

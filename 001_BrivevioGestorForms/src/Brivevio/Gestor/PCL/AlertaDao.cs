@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using Brivevio.Gestor.Forms;
-using Brivevio.Gestor.Forms.Helpers;
+using static Brivevio.Gestor.Forms.Helpers;
 using Brivevio.Gestor.Forms.Interfaces;
 using Xamarin.Forms;
 

@@ -1,0 +1,12 @@
+using Xamarin.Forms;
+
+namespace Brivevio.Gestor.Forms
+{
+    public partial class AppShell : Shell
+    {
+        public AppShell()
+        {
+            InitializeComponent();
+        }
+    }
+}
