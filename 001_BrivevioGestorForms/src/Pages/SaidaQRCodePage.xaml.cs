@@ -18,6 +18,7 @@ namespace Brivevio.Gestor.Forms.Pages
 	public partial class SaidaQRCodePage : ContentPage
 	{
 
+	public static string UrlApiQRCode = "https://api.school-app.example/api/QRCode";
 	public ICommand ScanCommand { get; set; }
         public bool IsLoading { get; set; }
         string tid = "";
@@ -78,7 +79,7 @@ namespace Brivevio.Gestor.Forms.Pages
                     tid = t;
                     origin = o;
 
-                    string url = $"https://api.school-app.example/api/QRCode/{Helpers.UsuarioLogado.Login}/solicitaSaida";
+                    string url = $"{UrlApiQRCode}/{Helpers.UsuarioLogado.Login}/solicitaSaida";
                     var response = await client.GetAsync(url);
 
                     if (response.StatusCode == HttpStatusCode.InternalServerError)
@@ -197,7 +198,7 @@ namespace Brivevio.Gestor.Forms.Pages
                     client.DefaultRequestHeaders.Add("tid", tid);
                     client.DefaultRequestHeaders.Add("origin", origin);
 
-                    string url = "https://api.school-app.example/api/QRCode/GeraFilaPorAlunos";
+                    string url = UrlApiQRCode + "/GeraFilaPorAlunos";
 
                     var buff = new StringContent(JsonConvert.SerializeObject(alunosSelecionados.Select(a => a.ra).ToList()), System.Text.Encoding.UTF8, "application/json");
 
