@@ -57,8 +57,10 @@ namespace Brivevio.Gestor.Host
         {
             HttpTracker.Install();
             var phone = new Phone(settings);
-            // the device's files: Xamarin.Essentials' stand-in and the app's home folder (the database)
-            Directory.CreateDirectory(settings.DataFolder);
+            // The device's files: Xamarin.Essentials' stand-in keeps its own there, and the app's folder
+            // (SpecialFolder.Personal, where DataBasePath_Implementation puts the database) is
+            // $HOME/Documents for .NET on Linux.
+            Directory.CreateDirectory(Path.Combine(settings.DataFolder, "Documents"));
             Environment.SetEnvironmentVariable("BRIVEVIO_DATA", Path.GetFullPath(settings.DataFolder));
             Environment.SetEnvironmentVariable("HOME", Path.GetFullPath(settings.DataFolder));
             Environment.SetEnvironmentVariable("BRIVEVIO_LOCATION", settings.Location);
