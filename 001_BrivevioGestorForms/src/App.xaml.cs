@@ -92,6 +92,7 @@ namespace Brivevio.Gestor.Forms
             Xamarin.Forms.Application.Current.UserAppTheme = OSAppTheme.Light;
 
             CurrentTenant = initializer;
+            Helpers.URL_ABRIR_PUSH = urlBrowser;
             var isIOS = Device.RuntimePlatform == Device.iOS;
             InitializeComponent();
             InicializaDB();

@@ -70,8 +70,6 @@ namespace Brivevio.Gestor.Forms
 
                 Task.Run(() =>
                 {
-                    //Verifica se é uma requisição Push e abre a URL que veio na Página.
-                    NavegaWebViewDadosDoPush();
                     App.headerView.SetWaiting(false);
                     UsuarioRespository repository = new UsuarioRespository();
 
@@ -89,7 +87,7 @@ namespace Brivevio.Gestor.Forms
                     }
 
 
-                    // Only set after the push navigation and the account check have run.
+                    // Only set after the account check has run.
                     Helpers.HOME_PAGE = this;
                 });
 
@@ -141,14 +139,14 @@ namespace Brivevio.Gestor.Forms
 
         private async void NavegaWebViewDadosDoPush()
         {
-            // The push URL is not cleared here, so every MudaWebView message reopens the same URL
-            // while it stays set.
+            // The push URL is opened once, after the home page, and then cleared.
             if (!string.IsNullOrEmpty(Helpers.URL_ABRIR_PUSH))
             {
                 var urlBase = Helpers.getLogoffUrl();
                 // The target is encoded so its own query stays inside the url parameter; for
                 // example a=1&b=2 becomes a%3D1%26b%3D2.
                 var url = urlBase + "?url=" + WebUtility.UrlEncode(Helpers.URL_ABRIR_PUSH);
+                Helpers.URL_ABRIR_PUSH = null;
 
 
                 try
@@ -280,6 +278,9 @@ namespace Brivevio.Gestor.Forms
 
                         //Adiciona Web na Página
                         Content = web;
+
+                        //Verifica se é uma requisição Push e abre a URL que veio na Página.
+                        NavegaWebViewDadosDoPush();
                     });
                 }
             }

@@ -103,7 +103,7 @@ namespace Brivevio.Gestor.Host
                 bool timerSoon;
                 lock (timers)
                     timerSoon = timers.Any(t => !t.Repeating && t.Due < DateTime.UtcNow.AddSeconds(3));
-                var quiet = Stopwatch.GetElapsedTime(Interlocked.Read(ref lastActivity)) > TimeSpan.FromMilliseconds(250);
+                var quiet = Stopwatch.GetElapsedTime(Interlocked.Read(ref lastActivity)) > TimeSpan.FromMilliseconds(500);
                 if (Volatile.Read(ref working) == 0 && Volatile.Read(ref background) == 0 && HttpTracker.InFlight == 0 && !timerSoon && quiet)
                     return;
             }

@@ -201,11 +201,12 @@ namespace Brivevio.Gestor.Host
         static string Hex(Color color) =>
             $"#{(int)(color.R * 255):X2}{(int)(color.G * 255):X2}{(int)(color.B * 255):X2}";
 
-        /// <summary>The element a command names: a number of the last screen, an x:Name, or a text, with #k for the k-th match.</summary>
+        /// <summary>The element a command names: a number of the last screen shown, or an x:Name or a text on the screen now, with #k for the k-th match.</summary>
         public Element Find(string target)
         {
             if (int.TryParse(target, out var number))
                 return number >= 1 && number <= numbered.Count ? numbered[number - 1] : throw new ArgumentException($"no element [{target}] on the screen");
+            Render();
             var occurrence = 1;
             var hash = target.LastIndexOf('#');
             if (hash > 0 && int.TryParse(target.Substring(hash + 1), out var k))
