@@ -162,6 +162,10 @@ namespace Brivevio.Gestor.Host
                     return $"Image {name}{Source(picture.Source)}" + (GestureTap(picture) ? " (tap)" : "");
                 case WebView web:
                     return $"WebView {name}" + (renderer.WebState.TryGetValue(web, out var shown) ? shown : "(empty)");
+                case ListView list:
+                    return $"List {name.TrimEnd(' ', ':')}" + (list.IsRefreshing ? " (refreshing)" : "");
+                case ItemsView items:
+                    return $"List {name.TrimEnd(' ', ':')}";
                 case ActivityIndicator busy:
                     return busy.IsRunning ? $"Busy {name}..." : null;
                 case View view when GestureTap(view):
