@@ -31,7 +31,15 @@ public class SchoolServer
         {
             // the tenant's address ends in "/" and the app appends "/login/...": accept "//"
             contexto.Request.Path = Regex.Replace(contexto.Request.Path.Value ?? "/", "/{2,}", "/");
-            await proximo();
+            try
+            {
+                await proximo();
+            }
+            catch (Exception e) when (!contexto.Response.HasStarted)
+            {
+                contexto.Response.StatusCode = 500;
+                contexto.Items["detalhe"] += $" ({e.Message})";
+            }
             Console.WriteLine($"[server] {contexto.Request.Method} {contexto.Request.Path}{contexto.Items["detalhe"]} -> {contexto.Response.StatusCode}");
         });
         App.UseRouting();

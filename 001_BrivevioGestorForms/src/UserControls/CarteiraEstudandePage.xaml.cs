@@ -200,7 +200,7 @@ public partial class CarteiraEstudandePage : ContentPage
                 imgQrCode.IsVisible = true;
             });
 
-            var byteArray = Convert.FromBase64String(doc.dados.dadosAluno.foto);
+            var byteArray = string.IsNullOrEmpty(doc.dados.dadosAluno.foto) ? null : Convert.FromBase64String(doc.dados.dadosAluno.foto);
 
             if (byteArray == null)
             {
