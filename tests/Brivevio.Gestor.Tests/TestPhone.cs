@@ -1,10 +1,12 @@
 using System;
+using System.Reflection;
 using System.IO;
 using System.Net;
 using System.Net.Sockets;
 using Brivevio.Gestor.Forms;
 using Brivevio.Gestor.Host;
 using Brivevio.Gestor.Server;
+using Xamarin.Forms;
 using Xunit;
 
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
@@ -53,6 +55,12 @@ namespace Brivevio.Gestor.Tests
 
         void Launch()
         {
+            // what a new process starts without: the registered platform classes and the app's statics
+            foreach (var name in new[] { "DependencyImplementations", "DependencyTypes" })
+            {
+                var registrations = typeof(DependencyService).GetField(name, BindingFlags.NonPublic | BindingFlags.Static).GetValue(null);
+                registrations.GetType().GetMethod("Clear").Invoke(registrations, null);
+            }
             Helpers.UsuarioLogado = null;
             Helpers.HOME_PAGE = null;
             Helpers.URL_ABRIR_PUSH = null;
