@@ -3,6 +3,7 @@
 // Settings come from the environment (see README); the tests build them in code.
 using System;
 using System.Globalization;
+using System.Linq;
 using System.IO;
 using System.Text;
 using System.Threading.Tasks;
@@ -41,9 +42,6 @@ namespace Brivevio.Gestor.Host
     public sealed class Phone : IDisposable
     {
         static readonly TeeWriter output = TeeWriter.Install();
-
-        /// <summary>Whether what the app and the stand-ins print also reaches the console at once.</summary>
-        public static bool Echo { set => output.Echo = value; }
 
         public PhoneSettings Settings { get; }
         public MainLoop Loop { get; } = new MainLoop();
@@ -206,7 +204,7 @@ namespace Brivevio.Gestor.Host
         public PermissionService(PhoneSettings settings) => this.settings = settings;
 
         bool Granted(string permission) =>
-            settings.Permissions == "all" || Array.IndexOf(settings.Permissions.Split(','), permission) >= 0;
+            settings.Permissions.Split(',').Select(p => p.Trim()).Any(p => p == "all" || p == permission);
 
         Task<bool> Check(string permission, int fromSdk) => Task.FromResult(settings.SdkInt < fromSdk || Granted(permission));
 
@@ -229,32 +227,24 @@ namespace Brivevio.Gestor.Host
         public int GetSDKInt() => settings.SdkInt;
     }
 
-    /// <summary>Console output goes on as usual and is also kept for the step under way.</summary>
+    /// <summary>Console output of the app, the stand-ins and the server is kept and shown with the step under way.</summary>
     sealed class TeeWriter : TextWriter
     {
-        readonly TextWriter original;
         readonly StringBuilder captured = new StringBuilder();
-
-        TeeWriter(TextWriter original) => this.original = original;
 
         public static TeeWriter Install()
         {
-            var tee = new TeeWriter(Console.Out);
+            var tee = new TeeWriter();
             Console.SetOut(TextWriter.Synchronized(tee));
             return tee;
         }
 
-        public override Encoding Encoding => original.Encoding;
-
-        /// <summary>Whether the output also reaches the real console at once.</summary>
-        public bool Echo { get; set; }
+        public override Encoding Encoding => Encoding.UTF8;
 
         public override void Write(char value)
         {
             lock (captured)
                 captured.Append(value);
-            if (Echo)
-                original.Write(value);
         }
 
         /// <summary>What was written since the last call.</summary>

@@ -60,6 +60,10 @@ public class SchoolServer
 
     Dados Dados() => Brivevio.Gestor.Server.Dados.Ler(arquivoDados);
 
+    /// <summary>A student ("aluno") or staff member ("colaborador") by login, in any case.</summary>
+    Pessoa Pessoa(string tipo, string login) =>
+        Dados().usuarios.FirstOrDefault(u => u.tipo == tipo && string.Equals(u.login, login, StringComparison.OrdinalIgnoreCase));
+
     static string Base(HttpRequest pedido) => $"{pedido.Scheme}://{pedido.Host}";
 
     void MapeiaLogin()
@@ -81,7 +85,7 @@ public class SchoolServer
             var acao = pedido.GetValueOrDefault("action");
             contexto.Items["detalhe"] = $" {acao} {login}";
             var tipo = metodo == "aluno.ge" ? "aluno" : "colaborador";
-            var pessoa = Dados().usuarios.FirstOrDefault(u => u.tipo == tipo && string.Equals(u.login, login, StringComparison.OrdinalIgnoreCase));
+            var pessoa = Pessoa(tipo, login);
             if (pessoa == null || pedido.GetValueOrDefault("senha") != pessoa.senhaSha1 || Cripto.Sha1(senha) != pessoa.senhaSha1)
                 return Results.Text("Usuario ou senha invalidos", statusCode: 401);
 
@@ -146,7 +150,7 @@ public class SchoolServer
 
         App.MapGet(raiz + "/matriculascomcarteirinha", (string senha, string rmlogado, HttpContext contexto) =>
         {
-            var pessoa = Dados().usuarios.FirstOrDefault(u => u.tipo == "aluno" && string.Equals(u.login, rmlogado, StringComparison.OrdinalIgnoreCase));
+            var pessoa = Pessoa("aluno", rmlogado);
             return Recusa(contexto, pessoa, senha) ?? Results.Json(new
             {
                 acao = "matriculascomcarteirinha",
@@ -211,9 +215,6 @@ public class SchoolServer
                 : Pagina("home", $"Portal - {pessoa.nome}", $"<p>Ola, {pessoa.nome}</p>{local}");
         }
 
-        Pessoa Pessoa(string tipo, string login) =>
-            Dados().usuarios.FirstOrDefault(u => u.tipo == tipo && string.Equals(u.login, login, StringComparison.OrdinalIgnoreCase));
-
         App.MapGet("/login/logoff.ge", (string url) => Results.Redirect(string.IsNullOrEmpty(url) ? "/" : url));
         App.MapGet("/aluno/loginAuto.faces", (string ra, string senhaCodificada, string destino, HttpRequest pedido) =>
             Portal(Pessoa("aluno", ra), senhaCodificada, destino, pedido));
@@ -230,26 +231,27 @@ public class SchoolServer
     {
         const string raiz = "/api/QRCode";
 
-        Escola Escola(HttpRequest pedido)
+        static Escola Escola(Dados dados, HttpRequest pedido)
         {
             var tid = Cripto.AbreQrCode(pedido.Headers["tid"]);
             var origin = Cripto.AbreQrCode(pedido.Headers["origin"]);
-            return Dados().escolas.FirstOrDefault(e => e.tid == tid && e.origin == origin);
+            return dados.escolas.FirstOrDefault(e => e.tid == tid && e.origin == origin);
         }
 
         App.MapGet(raiz + "/{login}/solicitaSaida", (string login, HttpRequest pedido) =>
         {
-            var escola = Escola(pedido);
+            var dados = Dados();
+            var escola = Escola(dados, pedido);
             if (escola == null)
                 return Results.Text("Escola nao encontrada", statusCode: 500);
-            var alunos = Dados().responsaveis.Where(r => r.tid == escola.tid && string.Equals(r.login, login, StringComparison.OrdinalIgnoreCase))
+            var alunos = dados.responsaveis.Where(r => r.tid == escola.tid && string.Equals(r.login, login, StringComparison.OrdinalIgnoreCase))
                 .SelectMany(r => r.alunos).ToList();
             return alunos.Count == 0 ? Results.NotFound() : Results.Json(alunos);
         });
 
         App.MapPost(raiz + "/GeraFilaPorAlunos", (List<string> ras, HttpRequest pedido, HttpContext contexto) =>
         {
-            var escola = Escola(pedido);
+            var escola = Escola(Dados(), pedido);
             if (escola == null)
                 return Results.Text("Escola nao encontrada", statusCode: 500);
             contexto.Items["detalhe"] = $" {escola.tid} [{string.Join(",", ras)}]";

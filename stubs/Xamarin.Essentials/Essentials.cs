@@ -45,7 +45,6 @@ namespace Xamarin.Essentials
         {
             public abstract Task<PermissionStatus> CheckStatusAsync();
             public abstract Task<PermissionStatus> RequestAsync();
-            public abstract void EnsureDeclared();
             public abstract bool ShouldShowRationale();
         }
 
@@ -64,10 +63,6 @@ namespace Xamarin.Essentials
                 var status = await CheckStatusAsync();
                 Console.WriteLine($"[permission] {GetType().Name} asked: {status}");
                 return status;
-            }
-
-            public override void EnsureDeclared()
-            {
             }
 
             public override bool ShouldShowRationale() => false;
@@ -227,10 +222,6 @@ namespace Xamarin.Essentials
 
     public class Location
     {
-        public Location()
-        {
-        }
-
         public Location(double latitude, double longitude)
         {
             Latitude = latitude;

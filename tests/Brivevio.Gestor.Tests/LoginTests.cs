@@ -140,7 +140,7 @@ namespace Brivevio.Gestor.Tests
             Assert.Contains("=== HomePage", phone.Run("tap Cancelar"));
         }
 
-        static void PauseMinutesAgo(TestPhone phone, int minutes) =>
+        static void PauseMinutesAgo(int minutes) =>
             SecureStorage.SetAsync("PauseDate", DateTime.Now.AddMinutes(-minutes).ToString()).Wait();
 
         [Fact]
@@ -150,11 +150,11 @@ namespace Brivevio.Gestor.Tests
             phone.LogIn("1001", "ana123");
 
             phone.Run("sleep");
-            PauseMinutesAgo(phone, 14);
+            PauseMinutesAgo(14);
             Assert.DoesNotContain("!! alert", phone.Run("resume"));
 
             phone.Run("sleep");
-            PauseMinutesAgo(phone, 15);
+            PauseMinutesAgo(15);
             Assert.Contains("!! alert \"Aviso\": Sessão expirada. Acesse novamente  [OK]", phone.Run("resume"));
             var again = phone.Run("answer OK");
             Assert.Contains("loginXML 1001 -> 200", again);
@@ -171,7 +171,7 @@ namespace Brivevio.Gestor.Tests
             phone.Run("tap Cancelar");
 
             phone.Run("sleep");
-            PauseMinutesAgo(phone, 20);
+            PauseMinutesAgo(20);
             phone.Run("resume");
             var manager = phone.Run("answer OK");
             Assert.Contains("=== GerenciaContasPage", manager);
