@@ -1,7 +1,7 @@
 // Stand-in for the phone: the app's main (UI) thread. Work posted to it runs in order on one thread,
 // which is also the SynchronizationContext of that thread, so awaits return to it as on a phone.
-// It knows when the app has settled: nothing queued or running, no HTTP request or page load under
-// way, and no one-shot timer about to fire.
+// It knows when the app has settled: nothing queued or running, no work waiting on the thread pool,
+// no HTTP request or page load under way, no one-shot timer about to fire, and the CPU quiet.
 using System;
 using System.Collections.Concurrent;
 using System.Collections.Generic;
@@ -97,14 +97,23 @@ namespace Brivevio.Gestor.Host
         public void WaitSettled(TimeSpan limit)
         {
             var end = DateTime.UtcNow + limit;
+            var process = Process.GetCurrentProcess();
+            var cpu = process.TotalProcessorTime;
             while (DateTime.UtcNow < end)
             {
                 Thread.Sleep(40);
+                // work running on a pool thread (parsing an answer, say) shows only as CPU time
+                process.Refresh();
+                if (process.TotalProcessorTime - cpu > TimeSpan.FromMilliseconds(20))
+                    Touch();
+                cpu = process.TotalProcessorTime;
                 bool timerSoon;
                 lock (timers)
                     timerSoon = timers.Any(t => !t.Repeating && t.Due < DateTime.UtcNow.AddSeconds(3));
                 var quiet = Stopwatch.GetElapsedTime(Interlocked.Read(ref lastActivity)) > TimeSpan.FromMilliseconds(500);
-                if (Volatile.Read(ref working) == 0 && Volatile.Read(ref background) == 0 && HttpTracker.InFlight == 0 && !timerSoon && quiet)
+                // work the app queued on the thread pool may wait there while its threads block on HTTP
+                var poolBusy = ThreadPool.PendingWorkItemCount > 0;
+                if (Volatile.Read(ref working) == 0 && Volatile.Read(ref background) == 0 && HttpTracker.InFlight == 0 && !poolBusy && !timerSoon && quiet)
                     return;
             }
         }
