@@ -98,13 +98,14 @@ namespace Brivevio.Gestor.Droid.Push
                 var notificationBuilder = new Notification.Builder(this, foregroundChannelId)
                                      .SetContentTitle(message.GetNotification().Title)
                                      .SetContentText(message.GetNotification().Body)
-                .SetSmallIcon(2131165361);
+                .SetSmallIcon(Resource.Drawable.logo);
 
                 var notification = notificationBuilder.Build();
                 notificationManager.Notify(0, notification);
             }
-            catch (Exception)
+            catch (Exception ex)
             {
+                Log.Debug(TAG, "SendNotification " + ex.Message);
             }
         }
       
