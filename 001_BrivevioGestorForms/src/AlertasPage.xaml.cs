@@ -47,7 +47,8 @@ namespace Brivevio.Gestor.Forms
         {
             try
             {
-                Title = "Aguarde...";
+                // Refresh may run on a background thread; the page is only touched on the main thread.
+                Device.BeginInvokeOnMainThread(() => Title = "Aguarde...");
 
                 var listaAvisos = await loginService.GetAllAvisosAsync(Helpers.UsuarioLogado);
 
@@ -66,8 +67,14 @@ namespace Brivevio.Gestor.Forms
                     UpdateUI();
                 });
             }
-            catch (Exception)
+            catch (Exception ex)
             {
+                Device.BeginInvokeOnMainThread(async () =>
+                {
+                    Title = "Todos Alertas";
+                    lstNotificacoes.IsRefreshing = false;
+                    await DisplayAlert("Aviso", "Não foi possível carregar os alertas. Verifique sua conexão. Erro: " + ex.Message, "OK");
+                });
             }
         }
 
@@ -154,13 +161,6 @@ namespace Brivevio.Gestor.Forms
             catch (Exception)
             {
             }
-        }
-
-        protected override void OnDisappearing()
-        {
-            base.OnDisappearing();
-
-            Navigation.PopAsync();
         }
     }
 }

@@ -142,6 +142,7 @@ namespace Brivevio.Gestor.Forms
             var connection = new SQLiteConnection(filePath);
             connection.CreateTable<Usuario>();
             connection.CreateTable<Alerta>();
+            connection.Close();
 
         }
 
@@ -198,7 +199,7 @@ namespace Brivevio.Gestor.Forms
                         }
                         else
                         {
-                            EfetuaLoginForNoUserActivity();
+                            await EfetuaLoginForNoUserActivity();
                         }
                     }
                 }
@@ -246,7 +247,7 @@ namespace Brivevio.Gestor.Forms
         {
         }
 
-        private async void EfetuaLoginForNoUserActivity()
+        private async Task EfetuaLoginForNoUserActivity()
         {
             try
             {
@@ -320,6 +321,10 @@ namespace Brivevio.Gestor.Forms
             {
 
 
+            }
+            finally
+            {
+                headerView.SetWaiting(false);
             }
         }
 

@@ -93,9 +93,8 @@ namespace Brivevio.Gestor.Forms
 			DesligaWeb();
 
 			Navigation.RemovePage(this);
-			Navigation.PopAsync();
 
-			return base.OnBackButtonPressed();
+			return true;
 
 		}
 

@@ -30,7 +30,7 @@ namespace Brivevio.Gestor.Forms
 
         private void RefreshList()
         {
-            UsuarioRespository dao = new UsuarioRespository();
+            using UsuarioRespository dao = new UsuarioRespository();
             var usuarios = dao.ListarTodos();
             lstContas.ItemsSource = usuarios;
         }

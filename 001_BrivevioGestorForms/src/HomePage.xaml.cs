@@ -232,7 +232,8 @@ namespace Brivevio.Gestor.Forms
                 {
                     return;
                 }
-                Title = "Home";
+                // Refresh can run from a background task, so the page is only touched on the main thread.
+                Device.BeginInvokeOnMainThread(() => Title = "Home");
                 var urlBase = Helpers.getLogoffUrl();
                 //Mostrar a home
                 var url = urlBase + "?url=" + WebUtility.UrlEncode(Helpers.getHomeUrl(usuarioLogado));
@@ -266,8 +267,6 @@ namespace Brivevio.Gestor.Forms
                 }
                 else
                 {
-                    // Refresh can run from a background task, so the WebView is only touched on
-                    // the main thread.
                     Device.BeginInvokeOnMainThread(() =>
                     {
                         //Pega a URL.
@@ -284,9 +283,9 @@ namespace Brivevio.Gestor.Forms
                     });
                 }
             }
-            catch (Exception)
+            catch (Exception ex)
             {
-
+                Device.BeginInvokeOnMainThread(() => DisplayAlert("Aviso", "Aconteceu um erro ao carregar a página inicial. Verifique sua conexão. Erro: " + ex.Message, "OK"));
             }
         }
 

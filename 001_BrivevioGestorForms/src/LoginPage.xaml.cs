@@ -41,8 +41,9 @@ namespace Brivevio.Gestor.Forms
             InitializeComponent();
             loginService = DependencyService.Get<ILoginService>();
             imgLogo.Source = App.CurrentTenant.NomeLogo;
+            txtUsuario.Placeholder = App.CurrentTenant.UsuarioPlaceHolderText;
 
-            var usuarioRepository = new UsuarioRespository();
+            using var usuarioRepository = new UsuarioRespository();
 
             var usuarioLogado = usuarioRepository.ListarTodos()
                 .Where(a => a.UltimoUsuarioLogado)
@@ -66,7 +67,6 @@ namespace Brivevio.Gestor.Forms
                     Shell.Current.GoToAsync($"//Home?openChangeAccounts=true");
                 }
             }
-            txtUsuario.Placeholder = App.CurrentTenant.UsuarioPlaceHolderText;
         }
 
         public LoginPage(bool AdicionaConta = false)
@@ -106,6 +106,7 @@ namespace Brivevio.Gestor.Forms
         {
             InitializeComponent();
             loginService = DependencyService.Get<ILoginService>();
+            imgLogo.Source = App.CurrentTenant.NomeLogo;
             txtUsuario.Placeholder = App.CurrentTenant.UsuarioPlaceHolderText;
             _adicionaConta = false;
             _sessaoExpiradaorigem = 0;
@@ -121,6 +122,7 @@ namespace Brivevio.Gestor.Forms
         {
             InitializeComponent();
             loginService = DependencyService.Get<ILoginService>();
+            imgLogo.Source = App.CurrentTenant.NomeLogo;
             txtUsuario.Placeholder = App.CurrentTenant.UsuarioPlaceHolderText;
             _sessaoExpiradaorigem = sessaoExpiradaorigem;
             _adicionaConta = false;
@@ -172,7 +174,6 @@ namespace Brivevio.Gestor.Forms
         {
             Device.BeginInvokeOnMainThread(() =>
             {
-                _sessaoExpiradaorigem = 0;
                 if (LoginAtuomatico && !_adicionaConta)
                 {
                     btnLogin.IsEnabled = false;
@@ -235,7 +236,7 @@ namespace Brivevio.Gestor.Forms
 
                 App.matriculasUsuarioLogado = result.matriculas;
 
-                UsuarioRespository dao = new UsuarioRespository();
+                using UsuarioRespository dao = new UsuarioRespository();
                 dao.Insert(item);
                 if (_sessaoExpiradaorigem == 0)
                 {
@@ -276,6 +277,8 @@ namespace Brivevio.Gestor.Forms
             }
             finally
             {
+                // The expired-session origin holds for one login, so OnAppearing starts it only once.
+                _sessaoExpiradaorigem = 0;
                 stControles.IsVisible = true;
                 stAguarde.IsVisible = false;
             }

@@ -65,6 +65,7 @@ namespace Brivevio.Gestor.Forms
 
         public void Dispose()
         {
+            _conexao?.Close();
             _conexao = null;
         }
     }

@@ -8,7 +8,7 @@ namespace Brivevio.Gestor.Forms
         /// Bindable int with default 0, flowing one way from its binding source.
         /// </summary>
         public static readonly BindableProperty TagProperty =
-            BindableProperty.Create("Tag", typeof(int), typeof(int), 0, defaultBindingMode: BindingMode.OneWay, propertyChanging: null);
+            BindableProperty.Create("Tag", typeof(int), typeof(myButton), 0, defaultBindingMode: BindingMode.OneWay, propertyChanging: null);
 
         public int Tag
         {

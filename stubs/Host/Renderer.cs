@@ -1,7 +1,8 @@
 // Stand-in for the phone: what Xamarin.Forms' Android renderers do that the app's code relies on.
 // After every piece of main-thread work it creates the Shell's current page, marks the shown pages as
 // on screen (so that alerts are shown), sends appearing and disappearing when the top page changes,
-// keeps the alerts and action sheets waiting for an answer, and loads what each WebView is given.
+// keeps the alerts and action sheets waiting for an answer, loads what each WebView is given, and
+// refuses, as Android does, a change to a shown view made off the main thread.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -19,6 +20,7 @@ namespace Brivevio.Gestor.Host
     {
         readonly MainLoop loop;
         readonly ConditionalWeakTable<WebView, WebViewSource> loaded = new ConditionalWeakTable<WebView, WebViewSource>();
+        readonly ConditionalWeakTable<Element, object> watched = new ConditionalWeakTable<Element, object>();
         Page shown;
 
         public Application App { get; }
@@ -64,7 +66,15 @@ namespace Brivevio.Gestor.Host
 
             var pages = Pages();
             foreach (var page in pages)
+            {
                 page.IsPlatformEnabled = true;
+                foreach (var element in Tree.All(page).Concat(Shell.GetTitleView(page) is View title ? Tree.All(title) : Enumerable.Empty<Element>()))
+                    if (!watched.TryGetValue(element, out _))
+                    {
+                        watched.Add(element, null);
+                        element.PropertyChanged += OffMainThread;
+                    }
+            }
 
             var top = pages.LastOrDefault();
             if (top != shown)
@@ -77,6 +87,17 @@ namespace Brivevio.Gestor.Host
 
             foreach (var web in pages.SelectMany(p => Tree.All(p)).OfType<WebView>())
                 Load(web);
+        }
+
+        /// <summary>Android's views may only be touched from the main thread: a renderer that draws a
+        /// change made on another thread throws to the code that made it.</summary>
+        void OffMainThread(object sender, System.ComponentModel.PropertyChangedEventArgs e)
+        {
+            if (loop.IsMainThread)
+                return;
+            var message = $"CalledFromWrongThreadException: {sender.GetType().Name}.{e.PropertyName} changed off the main thread";
+            Console.WriteLine($"[app] {message}");
+            throw new InvalidOperationException(message);
         }
 
         void Load(WebView web)

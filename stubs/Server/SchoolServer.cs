@@ -209,13 +209,18 @@ public class SchoolServer
         {
             if (pessoa == null || senhaCodificada != pessoa.senhaSha1)
                 return Pagina("login", "Login", "<p>Usuario ou senha invalidos</p>");
-            var local = pedido.Query.ContainsKey("app_lat") ? $"<p>Local: {pedido.Query["app_lat"]}, {pedido.Query["app_lon"]}</p>" : "";
             return destino == "chat"
                 ? Pagina("chat", $"Chat - {pessoa.nome}", $"<p>Mensagens de {pessoa.nome}</p>")
-                : Pagina("home", $"Portal - {pessoa.nome}", $"<p>Ola, {pessoa.nome}</p>{local}");
+                : Pagina("home", $"Portal - {pessoa.nome}", $"<p>Ola, {pessoa.nome}</p>");
         }
 
-        App.MapGet("/login/logoff.ge", (string url) => Results.Redirect(string.IsNullOrEmpty(url) ? "/" : url));
+        App.MapGet("/login/logoff.ge", (string url, string app_lat, string app_lon, HttpContext contexto) =>
+        {
+            // GPS tenants send the device's position beside the address to open
+            if (app_lat != null)
+                contexto.Items["detalhe"] = $" at {app_lat},{app_lon}";
+            return Results.Redirect(string.IsNullOrEmpty(url) ? "/" : url);
+        });
         App.MapGet("/aluno/loginAuto.faces", (string ra, string senhaCodificada, string destino, HttpRequest pedido) =>
             Portal(Pessoa("aluno", ra), senhaCodificada, destino, pedido));
         App.MapGet("/admin", (string usuario, string senhaCodificada, HttpRequest pedido) =>

@@ -23,6 +23,11 @@ namespace Brivevio.Gestor.Tests
             var chat = phone.Run("tap imgChat");
             Assert.Contains("=== ChatViewPage \"Mensagem\"", chat);
             Assert.Contains("/aluno/loginAuto.faces?ra=1001&senhaCodificada=beec983e1d29e81bde7148cec004bbbc9e1034f5&destino=chat&app=1 200 \"Chat - Ana Beatriz Souza\"", chat);
+
+            // the back button leaves the chat for home, and the app stays in front
+            var back = phone.Run("back");
+            Assert.Contains("=== HomePage", back);
+            Assert.DoesNotContain("goes to the background", back);
         }
 
         [Fact]
@@ -33,6 +38,11 @@ namespace Brivevio.Gestor.Tests
 
             var alertas = phone.Run("tap imgAlertas");
             Assert.Contains("=== AlertasPage \"Alertas (2)\"", alertas);
+
+            // the account manager that home opens over it leaves the alerts where they were
+            phone.Phone.Loop.Invoke(() => Helpers.HOME_PAGE.HeaderView_OnChangeAccountClicked());
+            Assert.Contains("=== GerenciaContasPage", phone.Run("show"));
+            Assert.Contains("=== AlertasPage \"Alertas (2)\"", phone.Run("tap Cancelar"));
             Assert.Contains("Label Reuniao de pais e mestres na sexta-feira as 19h, no auditorio.", alertas);
             Assert.Contains("Label 10/12/2026 19:00", alertas);
 
@@ -44,6 +54,12 @@ namespace Brivevio.Gestor.Tests
             var home = phone.Run("answer Mais infos");
             Assert.Contains("=== HomePage", home);
             Assert.Contains("/avisos/reuniao 200 \"Aviso - reuniao\"", home);
+
+            // with the server out of reach, the page stops waiting and says so
+            phone.Server.App.StopAsync().Wait();
+            var semRede = phone.Run("tap imgAlertas");
+            Assert.Contains("=== AlertasPage \"Todos Alertas\"", semRede);
+            Assert.Contains("!! alert \"Aviso\": Não foi possível carregar os alertas.", semRede);
         }
 
         [Fact]

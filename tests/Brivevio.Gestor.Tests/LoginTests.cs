@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using System.IO;
 using System.Net;
 using Brivevio.Gestor.Forms;
@@ -37,15 +38,26 @@ namespace Brivevio.Gestor.Tests
         [Fact]
         public void A_student_logs_in_and_reaches_the_portal()
         {
-            using var phone = new TestPhone();
-            Assert.Contains("Entry txtUsuario: \"\" (placeholder RM)", phone.Run("show"));
+            // a phone set to Portuguese, as the school's users have it
+            CultureInfo.DefaultThreadCurrentCulture = new CultureInfo("pt-BR");
+            try
+            {
+                using var phone = new TestPhone();
+                Assert.Contains("Entry txtUsuario: \"\" (placeholder RM)", phone.Run("show"));
 
-            var home = phone.LogIn("1001", "ana123");
+                var home = phone.LogIn("1001", "ana123");
 
-            Assert.Contains("/login/logoff.ge?url=", home);
-            Assert.Contains("lblName: Olá, Ana Beatriz Souza", home);
-            Assert.Contains("imgCarteirinha: credential", home);
-            Assert.Contains("200 \"Portal - Ana Beatriz Souza\"", home);
+                // the tenant uses GPS: the position goes beside the address to open, not inside it
+                Assert.Contains("/login/logoff.ge?url=" + WebUtility.UrlEncode(Helpers.getHomeUrl(Helpers.UsuarioLogado)) + "&app_lat=-23.1843&app_lon=-46.8542", home);
+                Assert.Contains("GET /login/logoff.ge at -23.1843,-46.8542 -> 302", home);
+                Assert.Contains("lblName: Olá, Ana Beatriz Souza", home);
+                Assert.Contains("imgCarteirinha: credential", home);
+                Assert.Contains("senhaCodificada=beec983e1d29e81bde7148cec004bbbc9e1034f5&app=1 200 \"Portal - Ana Beatriz Souza\"", home);
+            }
+            finally
+            {
+                CultureInfo.DefaultThreadCurrentCulture = null;
+            }
         }
 
         [Fact]

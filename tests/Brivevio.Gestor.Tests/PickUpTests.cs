@@ -1,9 +1,11 @@
 using System;
 using System.Text;
 using Brivevio.Gestor.Forms;
+using Brivevio.Gestor.Host;
 using Brivevio.Gestor.Server;
 using Newtonsoft.Json;
 using Xunit;
+using ZXing.Net.Mobile.Forms;
 
 namespace Brivevio.Gestor.Tests
 {
@@ -12,7 +14,7 @@ namespace Brivevio.Gestor.Tests
     {
         static string Qr(string tid, string origin) => Aes256CbcEncrypter.Encrypt(tid + ";" + origin);
 
-        static TestPhone Guardian(Action<Host.PhoneSettings> configure = null)
+        static TestPhone Guardian(Action<PhoneSettings> configure = null)
         {
             var phone = new TestPhone(configure);
             var home = phone.LogIn("resp.marcos", "marcos123", professor: true);
@@ -32,6 +34,8 @@ namespace Brivevio.Gestor.Tests
             Assert.Contains("Label Ana Beatriz Souza", alunos);
             Assert.Contains("Label Pedro Souza", alunos);
             Assert.Equal(2, alunos.Split("CheckBox [x]").Length - 1);
+            // the list stays: the camera stops once the students are listed
+            Assert.False(((ZXingScannerView)phone.Phone.Renderer.Top.FindByName("zxing")).IsScanning);
             Assert.Contains("CheckBox [ ]", phone.Run("choose lstAlunos 2"));
 
             var sucesso = phone.Run("tap CONFIRMAR");
@@ -60,7 +64,25 @@ namespace Brivevio.Gestor.Tests
             Assert.Contains("!! alert \"Aviso\": O aluno selecionado ainda não foi encontrado no sistema da Escola Ágil.", semFilhos);
             Assert.Contains("Camera zxing: scanning", phone.Run("answer OK"));
 
-            Assert.Contains("=== HomePage", phone.Run("tap Fechar"));
+            // closed while a scanned code is still being looked up
+            phone.Phone.Loop.Invoke(() =>
+            {
+                Commands.Run(phone.Phone, "scan " + Qr("escola-centro", "portaria-principal"));
+                Commands.Run(phone.Phone, "tap Fechar");
+            });
+            var fechado = phone.Run("show");
+            Assert.Contains("solicitaSaida -> 200", fechado);
+            Assert.Contains("=== HomePage", fechado);
+            Assert.DoesNotContain("[app] unhandled", fechado);
+        }
+
+        [Fact]
+        public void A_tenant_without_a_set_position_opens_the_page_from_the_coordinates_it_was_built_with()
+        {
+            using var phone = Guardian(s => s.Tenant = "Tenant_Belralin");
+            var pagina = phone.Run("tap imgQrCode");
+            Assert.Contains("=== SaidaQRCodePage", pagina);
+            Assert.DoesNotContain("[app] unhandled", pagina);
         }
 
         [Theory]

@@ -28,6 +28,7 @@ namespace Brivevio.Gestor.Forms.Common
             AppCenterKeyiOS = appCenterKeyiOS;
             UseGPSLocation = useGPSLocation;
             UsuarioPlaceHolderText = usuarioPlaceHolderText;
+            PhisycalLocation = new Location(Lat, Lon);
         }
 
         public string Nome { get; private set; }

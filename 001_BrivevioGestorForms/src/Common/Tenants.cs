@@ -544,7 +544,7 @@ namespace Brivevio.Gestor.Forms.Common
         public static class Tenant_ColegioJaldania
         {
 
-            private const string NAME = "Unidade 32";
+            private const string NAME = "Unidade 31";
             private const string URL = "https://tenant31.saas.example/gestaoescolar/";
             private const string THEME = "Default";
             private const string ENDERECO = "RUA A, ENDERECO B";

@@ -1,5 +1,5 @@
+using System.Globalization;
 using System.Threading.Tasks;
-using System.Web;
 using Xamarin.Essentials;
 
 namespace Brivevio.Gestor.Forms.HelpersLocation
@@ -17,7 +17,7 @@ namespace Brivevio.Gestor.Forms.HelpersLocation
             
             if (location == null) return "";
 
-            string coords = HttpUtility.UrlEncode(string.Format("&app_lat={0}&app_lon={1}", location.Latitude, location.Longitude));            
+            string coords = string.Format(CultureInfo.InvariantCulture, "&app_lat={0}&app_lon={1}", location.Latitude, location.Longitude);
 
             return coords;
         }

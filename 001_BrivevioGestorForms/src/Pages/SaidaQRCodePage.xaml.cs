@@ -51,6 +51,7 @@ namespace Brivevio.Gestor.Forms.Pages
 
         async void Zxing_OnScanResult(ZXing.Result result)
         {
+            var alunosListados = false;
             try
             {
 
@@ -145,6 +146,7 @@ namespace Brivevio.Gestor.Forms.Pages
                     });
 
                     zxing.IsScanning = false;
+                    alunosListados = true;
                 }
             }
             catch (Exception ex)
@@ -162,7 +164,8 @@ namespace Brivevio.Gestor.Forms.Pages
             }
             finally
             {
-                zxing.IsScanning = true;
+                // Scanning resumes after a refused or failed code, not once the students are listed.
+                zxing.IsScanning = !alunosListados;
             }
         }
 
@@ -171,7 +174,7 @@ namespace Brivevio.Gestor.Forms.Pages
             try
             {
                 zxing.IsScanning = false;
-                zxing = null;
+                zxing.OnScanResult -= Zxing_OnScanResult;
                 Shell.Current.Navigation.PopModalAsync();
             }
             catch (Exception ex)

@@ -135,8 +135,7 @@ public partial class CarteiraEstudandePage : ContentPage
                                     _cursoSelecionado.idMatricula.ToString(),
                                     senhaSha1, aluno.TokenCarteirinha, "PNG");
 
-                            var stream = new MemoryStream(bytes);
-                            var imageSource = ImageSource.FromStream(() => stream);
+                            var imageSource = ImageSource.FromStream(() => new MemoryStream(bytes));
 
                             stkAguarde.IsVisible = false;
                             modeloCarteirinha.Source = imageSource;
@@ -246,13 +245,15 @@ public partial class CarteiraEstudandePage : ContentPage
 
             Device.StartTimer(TimeSpan.FromSeconds(1), () =>
             {
-                lblDataHora.Dispatcher.BeginInvokeOnMainThread(() => { lblDataHora.Text = DateTime.Now.ToString("dd/MM/yyyy hh:mm:ss") ?? ""; });
+                lblDataHora.Dispatcher.BeginInvokeOnMainThread(() => { lblDataHora.Text = DateTime.Now.ToString("dd/MM/yyyy HH:mm:ss") ?? ""; });
                 
-                return true;
+                // The clock ticks while the card is open.
+                return Shell.Current.Navigation.ModalStack.Contains(this);
             });
         }
         catch (Exception ex)
         {
+            DisplayAlert("Aviso", "Aconteceu um erro ao tentar preencher a sua carteirinha. Erro: " + ex.Message, "OK");
         }
     }
 
@@ -276,7 +277,7 @@ public partial class CarteiraEstudandePage : ContentPage
             var bytes = await carteirinhaService.DownloadFileAsync(_cursoSelecionado.idMatricula.ToString(), senhaSha1,
                 _token, "PDF");
 
-            var fileName = "carteirinha " + _cursoSelecionado.curso + ".pdf";
+            var fileName = "carteirinha " + string.Join("_", _cursoSelecionado.curso.Split(Path.GetInvalidFileNameChars())) + ".pdf";
 
             var localFilePath = Path.Combine(FileSystem.CacheDirectory, fileName);
 
@@ -300,6 +301,8 @@ public partial class CarteiraEstudandePage : ContentPage
         }
         finally
         {
+            wait.IsRunning = false;
+            stkAguarde.IsVisible = false;
             lblTextoAguarde.Text = string.Empty;
             btnDownload.IsEnabled = true;
         }

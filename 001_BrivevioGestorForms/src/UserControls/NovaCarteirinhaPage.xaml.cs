@@ -149,8 +149,7 @@ namespace Brivevio.Gestor.Forms.UserControls
                                 aluno.TokenCarteirinha,
                                 "PNG");
 
-                                var stream = new MemoryStream(bytes);
-                                var imageSource = ImageSource.FromStream(() => stream);
+                                var imageSource = ImageSource.FromStream(() => new MemoryStream(bytes));
 
                                 modeloCarteirinha.Source = imageSource;
                             }
@@ -280,16 +279,18 @@ namespace Brivevio.Gestor.Forms.UserControls
                 {
                     lblDataHora.Dispatcher.BeginInvokeOnMainThread(() =>
                     {
-                        lblDataHora.Text = DateTime.Now.ToString("dd/MM/yyyy hh:mm:ss")
+                        lblDataHora.Text = DateTime.Now.ToString("dd/MM/yyyy HH:mm:ss")
                     ?? "";
                     });
-                    return true;
+                    // The clock ticks while the card is open.
+                    return Shell.Current.Navigation.ModalStack.Contains(this);
                 });
 
 
             }
-            catch (Exception)
+            catch (Exception ex)
             {
+                DisplayAlert("Aviso", "Aconteceu um erro ao tentar preencher a sua carteirinha. Erro: " + ex.Message, "OK");
                 return;
             }
             finally
@@ -337,7 +338,7 @@ namespace Brivevio.Gestor.Forms.UserControls
                     _token,
                     "PDF");
 
-                var filename = "carteirinha " + _cursoSelecionado.curso + ".pdf";
+                var filename = "carteirinha " + string.Join("_", _cursoSelecionado.curso.Split(Path.GetInvalidFileNameChars())) + ".pdf";
                 var file = Path.Combine(FileSystem.CacheDirectory, filename);
 
                 File.WriteAllBytes(file, bytes);
