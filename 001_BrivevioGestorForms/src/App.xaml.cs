@@ -312,8 +312,6 @@ namespace Brivevio.Gestor.Forms
                         Helpers.UsuarioLogado = usuarioLogado;
                         AtualizaBadge();
                     });
-                    
-                    headerView.SetWaiting(false);
                 }
 
             }

@@ -205,7 +205,7 @@ public class SchoolServer
         static IResult Pagina(string pagina, string titulo, string corpo) => Results.Content(
             $"<html><head><meta name=\"brivevio_pagina\" content=\"{pagina}\"><title>{titulo}</title></head><body>{corpo}</body></html>", "text/html");
 
-        IResult Portal(Pessoa pessoa, string senhaCodificada, string destino, HttpRequest pedido)
+        IResult Portal(Pessoa pessoa, string senhaCodificada, string destino)
         {
             if (pessoa == null || senhaCodificada != pessoa.senhaSha1)
                 return Pagina("login", "Login", "<p>Usuario ou senha invalidos</p>");
@@ -221,12 +221,12 @@ public class SchoolServer
                 contexto.Items["detalhe"] = $" at {app_lat},{app_lon}";
             return Results.Redirect(string.IsNullOrEmpty(url) ? "/" : url);
         });
-        App.MapGet("/aluno/loginAuto.faces", (string ra, string senhaCodificada, string destino, HttpRequest pedido) =>
-            Portal(Pessoa("aluno", ra), senhaCodificada, destino, pedido));
-        App.MapGet("/admin", (string usuario, string senhaCodificada, HttpRequest pedido) =>
-            Portal(Pessoa("colaborador", usuario), senhaCodificada, null, pedido));
-        App.MapGet("/admin/chat", (string usuario, string senhaCodificada, HttpRequest pedido) =>
-            Portal(Pessoa("colaborador", usuario), senhaCodificada, "chat", pedido));
+        App.MapGet("/aluno/loginAuto.faces", (string ra, string senhaCodificada, string destino) =>
+            Portal(Pessoa("aluno", ra), senhaCodificada, destino));
+        App.MapGet("/admin", (string usuario, string senhaCodificada) =>
+            Portal(Pessoa("colaborador", usuario), senhaCodificada, null));
+        App.MapGet("/admin/chat", (string usuario, string senhaCodificada) =>
+            Portal(Pessoa("colaborador", usuario), senhaCodificada, "chat"));
         App.MapGet("/faces/aluno/cadastrarSenha.xhtml", () => Pagina("cadastrarSenha", "Cadastrar senha", "<p>Informe seu RM e e-mail</p>"));
         App.MapGet("/avisos/{aviso}", (string aviso) => Pagina("aviso", $"Aviso - {aviso}", $"<p>{aviso}</p>"));
         App.MapGet("/carteirinha/validar/{matricula}", (string matricula) => Pagina("validacao", "Carteirinha valida", $"<p>Matricula {matricula}</p>"));
