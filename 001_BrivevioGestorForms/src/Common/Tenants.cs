@@ -18,7 +18,7 @@ namespace Brivevio.Gestor.Forms.Common
             public static ITenant GetTenant()
             {
 
-                return new Tenant(NAME, ENDERECO, URL, THEME, "logo.png", URL_HOME_PAGE, Device.RuntimePlatform, "", true, Xamarin.Forms.Color.FromHex("#000088"), Xamarin.Forms.Color.FromHex("#FFFFFF"), "1", APP_CENTER_KEY_IOS, "RM", false, 0d, 0d);
+                return new Tenant(NAME, ENDERECO, URL, THEME, "logo.png", URL_HOME_PAGE, Device.RuntimePlatform, "", true, Xamarin.Forms.Color.FromHex("#000088"), Xamarin.Forms.Color.FromHex("#FFFFFF"), APP_CENTER_KEY_ANDROID, APP_CENTER_KEY_IOS, "RM", false, 0d, 0d);
             }
         }
 
@@ -36,7 +36,7 @@ namespace Brivevio.Gestor.Forms.Common
             public static ITenant GetTenant()
             {
 
-                return new Tenant(NAME, ENDERECO, URL, THEME, "logo.png", URL_HOME_PAGE, Device.RuntimePlatform, "", true, Xamarin.Forms.Color.FromHex("#000088"), Xamarin.Forms.Color.FromHex("#FFFFFF"), "1", APP_CENTER_KEY_IOS, "RM", false, 0d, 0d);
+                return new Tenant(NAME, ENDERECO, URL, THEME, "logo.png", URL_HOME_PAGE, Device.RuntimePlatform, "", true, Xamarin.Forms.Color.FromHex("#000088"), Xamarin.Forms.Color.FromHex("#FFFFFF"), APP_CENTER_KEY_ANDROID, APP_CENTER_KEY_IOS, "RM", false, 0d, 0d);
             }
         }
 
@@ -54,7 +54,7 @@ namespace Brivevio.Gestor.Forms.Common
             public static ITenant GetTenant()
             {
 
-                return new Tenant(NAME, ENDERECO, URL, THEME, "logo.png", URL_HOME_PAGE, Device.RuntimePlatform, "", true, Xamarin.Forms.Color.FromHex("#063F62"), Xamarin.Forms.Color.FromHex("#FFFFFF"), "1", APP_CENTER_KEY_IOS, "RM", false, 0d, 0d);
+                return new Tenant(NAME, ENDERECO, URL, THEME, "logo.png", URL_HOME_PAGE, Device.RuntimePlatform, "", true, Xamarin.Forms.Color.FromHex("#063F62"), Xamarin.Forms.Color.FromHex("#FFFFFF"), APP_CENTER_KEY_ANDROID, APP_CENTER_KEY_IOS, "RM", false, 0d, 0d);
             }
         }
 
@@ -72,7 +72,7 @@ namespace Brivevio.Gestor.Forms.Common
             public static ITenant GetTenant()
             {
 
-                return new Tenant(NAME, ENDERECO, URL, THEME, "logo.png", URL_HOME_PAGE, Device.RuntimePlatform, "", true, Xamarin.Forms.Color.FromHex("#063F62"), Xamarin.Forms.Color.FromHex("#FFFFFF"), "1", APP_CENTER_KEY_IOS, "RM", false, 0d, 0d);
+                return new Tenant(NAME, ENDERECO, URL, THEME, "logo.png", URL_HOME_PAGE, Device.RuntimePlatform, "", true, Xamarin.Forms.Color.FromHex("#063F62"), Xamarin.Forms.Color.FromHex("#FFFFFF"), APP_CENTER_KEY_ANDROID, APP_CENTER_KEY_IOS, "RM", false, 0d, 0d);
             }
         }
 
@@ -90,7 +90,7 @@ namespace Brivevio.Gestor.Forms.Common
             public static ITenant GetTenant()
             {
 
-                return new Tenant(NAME, ENDERECO, URL, THEME, "logo.png", URL_HOME_PAGE, Device.RuntimePlatform, "", true, Xamarin.Forms.Color.FromHex("#2A3980"), Xamarin.Forms.Color.FromHex("#FFFFFF"), "1", APP_CENTER_KEY_IOS, "RM", false, 0d, 0d);
+                return new Tenant(NAME, ENDERECO, URL, THEME, "logo.png", URL_HOME_PAGE, Device.RuntimePlatform, "", true, Xamarin.Forms.Color.FromHex("#2A3980"), Xamarin.Forms.Color.FromHex("#FFFFFF"), APP_CENTER_KEY_ANDROID, APP_CENTER_KEY_IOS, "RM", false, 0d, 0d);
             }
         }
 
@@ -108,7 +108,7 @@ namespace Brivevio.Gestor.Forms.Common
             public static ITenant GetTenant()
             {
 
-                return new Tenant(NAME, ENDERECO, URL, THEME, "logo.png", URL_HOME_PAGE, Device.RuntimePlatform, "", true, Xamarin.Forms.Color.FromHex("#063F62"), Xamarin.Forms.Color.FromHex("#FFFFFF"), "1", APP_CENTER_KEY_IOS, "RM", false, 0d, 0d);
+                return new Tenant(NAME, ENDERECO, URL, THEME, "logo.png", URL_HOME_PAGE, Device.RuntimePlatform, "", true, Xamarin.Forms.Color.FromHex("#063F62"), Xamarin.Forms.Color.FromHex("#FFFFFF"), APP_CENTER_KEY_ANDROID, APP_CENTER_KEY_IOS, "RM", false, 0d, 0d);
             }
         }
 
@@ -126,7 +126,7 @@ namespace Brivevio.Gestor.Forms.Common
             public static ITenant GetTenant()
             {
 
-                return new Tenant(NAME, ENDERECO, URL, THEME, "logo.png", URL_HOME_PAGE, Device.RuntimePlatform, "", true, Xamarin.Forms.Color.FromHex("#063F62"), Xamarin.Forms.Color.FromHex("#FFFFFF"), "1", APP_CENTER_KEY_IOS, "RM", false, 0d, 0d);
+                return new Tenant(NAME, ENDERECO, URL, THEME, "logo.png", URL_HOME_PAGE, Device.RuntimePlatform, "", true, Xamarin.Forms.Color.FromHex("#063F62"), Xamarin.Forms.Color.FromHex("#FFFFFF"), APP_CENTER_KEY_ANDROID, APP_CENTER_KEY_IOS, "RM", false, 0d, 0d);
             }
         }
 
@@ -144,7 +144,7 @@ namespace Brivevio.Gestor.Forms.Common
             public static ITenant GetTenant()
             {
 
-                return new Tenant(NAME, ENDERECO, URL, THEME, "logo.png", URL_HOME_PAGE, Device.RuntimePlatform, "", true, Xamarin.Forms.Color.FromHex("#273D81"), Xamarin.Forms.Color.FromHex("#FFFFFF"), "1", APP_CENTER_KEY_IOS, "RM", false, 0d, 0d);
+                return new Tenant(NAME, ENDERECO, URL, THEME, "logo.png", URL_HOME_PAGE, Device.RuntimePlatform, "", true, Xamarin.Forms.Color.FromHex("#273D81"), Xamarin.Forms.Color.FromHex("#FFFFFF"), APP_CENTER_KEY_ANDROID, APP_CENTER_KEY_IOS, "RM", false, 0d, 0d);
             }
         }
 
@@ -162,7 +162,7 @@ namespace Brivevio.Gestor.Forms.Common
             public static ITenant GetTenant()
             {
 
-                return new Tenant(NAME, ENDERECO, URL, THEME, "logo.png", URL_HOME_PAGE, Device.RuntimePlatform, "", true, Xamarin.Forms.Color.FromHex("#AE202A"), Xamarin.Forms.Color.FromHex("#FFFFFF"), "1", APP_CENTER_KEY_IOS, "RM", false, 0d, 0d);
+                return new Tenant(NAME, ENDERECO, URL, THEME, "logo.png", URL_HOME_PAGE, Device.RuntimePlatform, "", true, Xamarin.Forms.Color.FromHex("#AE202A"), Xamarin.Forms.Color.FromHex("#FFFFFF"), APP_CENTER_KEY_ANDROID, APP_CENTER_KEY_IOS, "RM", false, 0d, 0d);
             }
         }
 
@@ -180,7 +180,7 @@ namespace Brivevio.Gestor.Forms.Common
             public static ITenant GetTenant()
             {
 
-                return new Tenant(NAME, ENDERECO, URL, THEME, "logo.png", URL_HOME_PAGE, Device.RuntimePlatform, "", true, Xamarin.Forms.Color.FromHex("#ED562B"), Xamarin.Forms.Color.FromHex("#FFFFFF"), "1", APP_CENTER_KEY_IOS, "RM", false, 0d, 0d);
+                return new Tenant(NAME, ENDERECO, URL, THEME, "logo.png", URL_HOME_PAGE, Device.RuntimePlatform, "", true, Xamarin.Forms.Color.FromHex("#ED562B"), Xamarin.Forms.Color.FromHex("#FFFFFF"), APP_CENTER_KEY_ANDROID, APP_CENTER_KEY_IOS, "RM", false, 0d, 0d);
             }
         }
 
@@ -198,7 +198,7 @@ namespace Brivevio.Gestor.Forms.Common
             public static ITenant GetTenant()
             {
 
-                return new Tenant(NAME, ENDERECO, URL, THEME, "logo.png", URL_HOME_PAGE, Device.RuntimePlatform, "", true, Xamarin.Forms.Color.FromHex("#45464E"), Xamarin.Forms.Color.FromHex("#FFFFFF"), "1", APP_CENTER_KEY_IOS, "RM", false, 0d, 0d);
+                return new Tenant(NAME, ENDERECO, URL, THEME, "logo.png", URL_HOME_PAGE, Device.RuntimePlatform, "", true, Xamarin.Forms.Color.FromHex("#45464E"), Xamarin.Forms.Color.FromHex("#FFFFFF"), APP_CENTER_KEY_ANDROID, APP_CENTER_KEY_IOS, "RM", false, 0d, 0d);
             }
         }
 
@@ -216,7 +216,7 @@ namespace Brivevio.Gestor.Forms.Common
             public static ITenant GetTenant()
             {
 
-                return new Tenant(NAME, ENDERECO, URL, THEME, "logo.png", URL_HOME_PAGE, Device.RuntimePlatform, "", true, Xamarin.Forms.Color.FromHex("#1E095C"), Xamarin.Forms.Color.FromHex("#FFFFFF"), "1", APP_CENTER_KEY_IOS, "RM", false, 0d, 0d);
+                return new Tenant(NAME, ENDERECO, URL, THEME, "logo.png", URL_HOME_PAGE, Device.RuntimePlatform, "", true, Xamarin.Forms.Color.FromHex("#1E095C"), Xamarin.Forms.Color.FromHex("#FFFFFF"), APP_CENTER_KEY_ANDROID, APP_CENTER_KEY_IOS, "RM", false, 0d, 0d);
             }
         }
 
@@ -234,7 +234,7 @@ namespace Brivevio.Gestor.Forms.Common
             public static ITenant GetTenant()
             {
 
-                return new Tenant(NAME, ENDERECO, URL, THEME, "logo.png", URL_HOME_PAGE, Device.RuntimePlatform, "", true, Xamarin.Forms.Color.FromHex("#1F0B5C"), Xamarin.Forms.Color.FromHex("#FFFFFF"), "1", APP_CENTER_KEY_IOS, "RM", false, 0d, 0d);
+                return new Tenant(NAME, ENDERECO, URL, THEME, "logo.png", URL_HOME_PAGE, Device.RuntimePlatform, "", true, Xamarin.Forms.Color.FromHex("#1F0B5C"), Xamarin.Forms.Color.FromHex("#FFFFFF"), APP_CENTER_KEY_ANDROID, APP_CENTER_KEY_IOS, "RM", false, 0d, 0d);
             }
         }
 
@@ -252,7 +252,7 @@ namespace Brivevio.Gestor.Forms.Common
             public static ITenant GetTenant()
             {
 
-                return new Tenant(NAME, ENDERECO, URL, THEME, "logo.png", URL_HOME_PAGE, Device.RuntimePlatform, "", true, Xamarin.Forms.Color.FromHex("#273D81"), Xamarin.Forms.Color.FromHex("#FFFFFF"), "1", APP_CENTER_KEY_IOS, "RM", false, 0d, 0d);
+                return new Tenant(NAME, ENDERECO, URL, THEME, "logo.png", URL_HOME_PAGE, Device.RuntimePlatform, "", true, Xamarin.Forms.Color.FromHex("#273D81"), Xamarin.Forms.Color.FromHex("#FFFFFF"), APP_CENTER_KEY_ANDROID, APP_CENTER_KEY_IOS, "RM", false, 0d, 0d);
             }
         }
 
@@ -270,7 +270,7 @@ namespace Brivevio.Gestor.Forms.Common
             public static ITenant GetTenant()
             {
 
-                return new Tenant(NAME, ENDERECO, URL, THEME, "logo.png", URL_HOME_PAGE, Device.RuntimePlatform, "", true, Xamarin.Forms.Color.FromHex("#1E6A35"), Xamarin.Forms.Color.FromHex("#0A4523"), "1", APP_CENTER_KEY_IOS, "RM", false, 0d, 0d);
+                return new Tenant(NAME, ENDERECO, URL, THEME, "logo.png", URL_HOME_PAGE, Device.RuntimePlatform, "", true, Xamarin.Forms.Color.FromHex("#1E6A35"), Xamarin.Forms.Color.FromHex("#0A4523"), APP_CENTER_KEY_ANDROID, APP_CENTER_KEY_IOS, "RM", false, 0d, 0d);
             }
         }
 
@@ -288,7 +288,7 @@ namespace Brivevio.Gestor.Forms.Common
             public static ITenant GetTenant()
             {
 
-                return new Tenant(NAME, ENDERECO, URL, THEME, "logo.png", URL_HOME_PAGE, Device.RuntimePlatform, "", true, Xamarin.Forms.Color.FromHex("#1A5C34"), Xamarin.Forms.Color.FromHex("#0A4523"), "1", APP_CENTER_KEY_IOS, "RM", false, 0d, 0d);
+                return new Tenant(NAME, ENDERECO, URL, THEME, "logo.png", URL_HOME_PAGE, Device.RuntimePlatform, "", true, Xamarin.Forms.Color.FromHex("#1A5C34"), Xamarin.Forms.Color.FromHex("#0A4523"), APP_CENTER_KEY_ANDROID, APP_CENTER_KEY_IOS, "RM", false, 0d, 0d);
             }
         }
 
@@ -306,7 +306,7 @@ namespace Brivevio.Gestor.Forms.Common
             public static ITenant GetTenant()
             {
 
-                return new Tenant(NAME, ENDERECO, URL, THEME, "logoMenu.jpeg", URL_HOME_PAGE, Device.RuntimePlatform, "", true, Xamarin.Forms.Color.FromHex("#1c4666"), Xamarin.Forms.Color.FromHex("#0A4523"), "1", APP_CENTER_KEY_IOS, "RM", false, 0d, 0d);
+                return new Tenant(NAME, ENDERECO, URL, THEME, "logoMenu.jpeg", URL_HOME_PAGE, Device.RuntimePlatform, "", true, Xamarin.Forms.Color.FromHex("#1c4666"), Xamarin.Forms.Color.FromHex("#0A4523"), APP_CENTER_KEY_ANDROID, APP_CENTER_KEY_IOS, "RM", false, 0d, 0d);
             }
         }
 
@@ -324,7 +324,7 @@ namespace Brivevio.Gestor.Forms.Common
             public static ITenant GetTenant()
             {
 
-                return new Tenant(NAME, ENDERECO, URL, THEME, "logo.png", URL_HOME_PAGE, Device.RuntimePlatform, "", true, Xamarin.Forms.Color.FromHex("#015830"), Xamarin.Forms.Color.FromHex("#0A4523"), "1", APP_CENTER_KEY_IOS, "RM", false, 0d, 0d);
+                return new Tenant(NAME, ENDERECO, URL, THEME, "logo.png", URL_HOME_PAGE, Device.RuntimePlatform, "", true, Xamarin.Forms.Color.FromHex("#015830"), Xamarin.Forms.Color.FromHex("#0A4523"), APP_CENTER_KEY_ANDROID, APP_CENTER_KEY_IOS, "RM", false, 0d, 0d);
             }
         }
 
@@ -449,7 +449,7 @@ namespace Brivevio.Gestor.Forms.Common
             public static ITenant GetTenant()
             {
 
-                return new Tenant(NAME, ENDERECO, URL, THEME, "logo.png", URL_HOME_PAGE, Device.RuntimePlatform, "", true, Xamarin.Forms.Color.FromHex("#273D81"), Xamarin.Forms.Color.FromHex("#A2D71C"), "1", APP_CENTER_KEY_IOS, "RM", false, 0d, 0d);
+                return new Tenant(NAME, ENDERECO, URL, THEME, "logo.png", URL_HOME_PAGE, Device.RuntimePlatform, "", true, Xamarin.Forms.Color.FromHex("#273D81"), Xamarin.Forms.Color.FromHex("#A2D71C"), APP_CENTER_KEY_ANDROID, APP_CENTER_KEY_IOS, "RM", false, 0d, 0d);
             }
         }
 
@@ -467,7 +467,7 @@ namespace Brivevio.Gestor.Forms.Common
             public static ITenant GetTenant()
             {
 
-                return new Tenant(NAME, ENDERECO, URL, THEME, "logo.png", URL_HOME_PAGE, Device.RuntimePlatform, "", true, Xamarin.Forms.Color.FromHex("#273D81"), Xamarin.Forms.Color.FromHex("#A2D71C"), "1", APP_CENTER_KEY_IOS, "RM", false, 0d, 0d);
+                return new Tenant(NAME, ENDERECO, URL, THEME, "logo.png", URL_HOME_PAGE, Device.RuntimePlatform, "", true, Xamarin.Forms.Color.FromHex("#273D81"), Xamarin.Forms.Color.FromHex("#A2D71C"), APP_CENTER_KEY_ANDROID, APP_CENTER_KEY_IOS, "RM", false, 0d, 0d);
             }
         }
 
@@ -485,7 +485,7 @@ namespace Brivevio.Gestor.Forms.Common
             public static ITenant GetTenant()
             {
 
-                return new Tenant(NAME, ENDERECO, URL, THEME, "logo.png", URL_HOME_PAGE, Device.RuntimePlatform, "", true, Xamarin.Forms.Color.FromHex("#273D81"), Xamarin.Forms.Color.FromHex("#A2D71C"), "1", APP_CENTER_KEY_IOS, "RM", false, 0d, 0d);
+                return new Tenant(NAME, ENDERECO, URL, THEME, "logo.png", URL_HOME_PAGE, Device.RuntimePlatform, "", true, Xamarin.Forms.Color.FromHex("#273D81"), Xamarin.Forms.Color.FromHex("#A2D71C"), APP_CENTER_KEY_ANDROID, APP_CENTER_KEY_IOS, "RM", false, 0d, 0d);
             }
         }
 
@@ -502,7 +502,7 @@ namespace Brivevio.Gestor.Forms.Common
             public static ITenant GetTenant()
             {
 
-                return new Tenant(NAME, ENDERECO, URL, THEME, "logo.png", URL_HOME_PAGE, Device.RuntimePlatform, "", true, Xamarin.Forms.Color.FromHex("#273D81"), Xamarin.Forms.Color.FromHex("#A2D71C"), "1", APP_CENTER_KEY_IOS, "RM", false, 0d, 0d);
+                return new Tenant(NAME, ENDERECO, URL, THEME, "logo.png", URL_HOME_PAGE, Device.RuntimePlatform, "", true, Xamarin.Forms.Color.FromHex("#273D81"), Xamarin.Forms.Color.FromHex("#A2D71C"), APP_CENTER_KEY_ANDROID, APP_CENTER_KEY_IOS, "RM", false, 0d, 0d);
             }
         }
 
@@ -520,7 +520,7 @@ namespace Brivevio.Gestor.Forms.Common
             public static ITenant GetTenant()
             {
 
-                return new Tenant(NAME, ENDERECO, URL, THEME, "logo.png", URL_HOME_PAGE, Device.RuntimePlatform, "", true, Xamarin.Forms.Color.FromHex("#0E1930"), Xamarin.Forms.Color.FromHex("#A2D71C"), "1", APP_CENTER_KEY_IOS, "RM", false, 0d, 0d);
+                return new Tenant(NAME, ENDERECO, URL, THEME, "logo.png", URL_HOME_PAGE, Device.RuntimePlatform, "", true, Xamarin.Forms.Color.FromHex("#0E1930"), Xamarin.Forms.Color.FromHex("#A2D71C"), APP_CENTER_KEY_ANDROID, APP_CENTER_KEY_IOS, "RM", false, 0d, 0d);
             }
         }
         public static class Tenant_ColegioDorroTra
@@ -537,7 +537,7 @@ namespace Brivevio.Gestor.Forms.Common
             public static ITenant GetTenant()
             {
 
-                return new Tenant(NAME, ENDERECO, URL, THEME, "logo.png", URL_HOME_PAGE, Device.RuntimePlatform, "", true, Xamarin.Forms.Color.FromHex("#0E1930"), Xamarin.Forms.Color.FromHex("#A2D71C"), "1", APP_CENTER_KEY_IOS, "RM", false, 0d, 0d);
+                return new Tenant(NAME, ENDERECO, URL, THEME, "logo.png", URL_HOME_PAGE, Device.RuntimePlatform, "", true, Xamarin.Forms.Color.FromHex("#0E1930"), Xamarin.Forms.Color.FromHex("#A2D71C"), APP_CENTER_KEY_ANDROID, APP_CENTER_KEY_IOS, "RM", false, 0d, 0d);
             }
         }
 
@@ -555,7 +555,7 @@ namespace Brivevio.Gestor.Forms.Common
             public static ITenant GetTenant()
             {
 
-                return new Tenant(NAME, ENDERECO, URL, THEME, "logo.png", URL_HOME_PAGE, Device.RuntimePlatform, "", true, Xamarin.Forms.Color.FromHex("#0E1930"), Xamarin.Forms.Color.FromHex("#A2D71C"), "1", APP_CENTER_KEY_IOS, "RM", false, 0d, 0d);
+                return new Tenant(NAME, ENDERECO, URL, THEME, "logo.png", URL_HOME_PAGE, Device.RuntimePlatform, "", true, Xamarin.Forms.Color.FromHex("#0E1930"), Xamarin.Forms.Color.FromHex("#A2D71C"), APP_CENTER_KEY_ANDROID, APP_CENTER_KEY_IOS, "RM", false, 0d, 0d);
             }
         }
 
@@ -573,7 +573,7 @@ namespace Brivevio.Gestor.Forms.Common
             public static ITenant GetTenant()
             {
 
-                return new Tenant(NAME, ENDERECO, URL, THEME, "logo.png", URL_HOME_PAGE, Device.RuntimePlatform, "", true, Xamarin.Forms.Color.FromHex("#0E1930"), Xamarin.Forms.Color.FromHex("#A2D71C"), "1", APP_CENTER_KEY_IOS, "RM", false, 0d, 0d);
+                return new Tenant(NAME, ENDERECO, URL, THEME, "logo.png", URL_HOME_PAGE, Device.RuntimePlatform, "", true, Xamarin.Forms.Color.FromHex("#0E1930"), Xamarin.Forms.Color.FromHex("#A2D71C"), APP_CENTER_KEY_ANDROID, APP_CENTER_KEY_IOS, "RM", false, 0d, 0d);
             }
         }
 
@@ -591,7 +591,7 @@ namespace Brivevio.Gestor.Forms.Common
             public static ITenant GetTenant()
             {
 
-                return new Tenant(NAME, ENDERECO, URL, THEME, "logo.png", URL_HOME_PAGE, Device.RuntimePlatform, "", true, Xamarin.Forms.Color.FromHex("#0E1930"), Xamarin.Forms.Color.FromHex("#A2D71C"), "1", APP_CENTER_KEY_IOS, "RM", false, 0d, 0d);
+                return new Tenant(NAME, ENDERECO, URL, THEME, "logo.png", URL_HOME_PAGE, Device.RuntimePlatform, "", true, Xamarin.Forms.Color.FromHex("#0E1930"), Xamarin.Forms.Color.FromHex("#A2D71C"), APP_CENTER_KEY_ANDROID, APP_CENTER_KEY_IOS, "RM", false, 0d, 0d);
             }
         }
 
@@ -609,7 +609,7 @@ namespace Brivevio.Gestor.Forms.Common
             public static ITenant GetTenant()
             {
 
-                return new Tenant(NAME, ENDERECO, URL, THEME, "logo.png", URL_HOME_PAGE, Device.RuntimePlatform, "", true, Xamarin.Forms.Color.FromHex("#0E1930"), Xamarin.Forms.Color.FromHex("#A2D71C"), "1", APP_CENTER_KEY_IOS, "RM", false, 0d, 0d);
+                return new Tenant(NAME, ENDERECO, URL, THEME, "logo.png", URL_HOME_PAGE, Device.RuntimePlatform, "", true, Xamarin.Forms.Color.FromHex("#0E1930"), Xamarin.Forms.Color.FromHex("#A2D71C"), APP_CENTER_KEY_ANDROID, APP_CENTER_KEY_IOS, "RM", false, 0d, 0d);
             }
         }
 
@@ -627,7 +627,7 @@ namespace Brivevio.Gestor.Forms.Common
             public static ITenant GetTenant()
             {
 
-                return new Tenant(NAME, ENDERECO, URL, THEME, "logo.png", URL_HOME_PAGE, Device.RuntimePlatform, "", true, Xamarin.Forms.Color.FromHex("#0E1930"), Xamarin.Forms.Color.FromHex("#A2D71C"), "1", APP_CENTER_KEY_IOS, "RM", false, 0d, 0d);
+                return new Tenant(NAME, ENDERECO, URL, THEME, "logo.png", URL_HOME_PAGE, Device.RuntimePlatform, "", true, Xamarin.Forms.Color.FromHex("#0E1930"), Xamarin.Forms.Color.FromHex("#A2D71C"), APP_CENTER_KEY_ANDROID, APP_CENTER_KEY_IOS, "RM", false, 0d, 0d);
             }
         }
 
@@ -645,7 +645,7 @@ namespace Brivevio.Gestor.Forms.Common
             public static ITenant GetTenant()
             {
 
-                return new Tenant(NAME, ENDERECO, URL, THEME, "logo.png", URL_HOME_PAGE, Device.RuntimePlatform, "", true, Xamarin.Forms.Color.FromHex("#ffa726"), Xamarin.Forms.Color.FromHex("#A2D71C"), "1", APP_CENTER_KEY_IOS, "RM", false, 0d, 0d);
+                return new Tenant(NAME, ENDERECO, URL, THEME, "logo.png", URL_HOME_PAGE, Device.RuntimePlatform, "", true, Xamarin.Forms.Color.FromHex("#ffa726"), Xamarin.Forms.Color.FromHex("#A2D71C"), APP_CENTER_KEY_ANDROID, APP_CENTER_KEY_IOS, "RM", false, 0d, 0d);
             }
         }
 
@@ -663,7 +663,7 @@ namespace Brivevio.Gestor.Forms.Common
             public static ITenant GetTenant()
             {
 
-                return new Tenant(NAME, ENDERECO, URL, THEME, "logo.png", URL_HOME_PAGE, Device.RuntimePlatform, "", true, Xamarin.Forms.Color.FromHex("#0E1930"), Xamarin.Forms.Color.FromHex("#A2D71C"), "1", APP_CENTER_KEY_IOS, "RM", false, 0d, 0d);
+                return new Tenant(NAME, ENDERECO, URL, THEME, "logo.png", URL_HOME_PAGE, Device.RuntimePlatform, "", true, Xamarin.Forms.Color.FromHex("#0E1930"), Xamarin.Forms.Color.FromHex("#A2D71C"), APP_CENTER_KEY_ANDROID, APP_CENTER_KEY_IOS, "RM", false, 0d, 0d);
             }
         }
 
@@ -681,7 +681,7 @@ namespace Brivevio.Gestor.Forms.Common
             public static ITenant GetTenant()
             {
 
-                return new Tenant(NAME, ENDERECO, URL, THEME, "logo.png", URL_HOME_PAGE, Device.RuntimePlatform, "", true, Xamarin.Forms.Color.FromHex("#0E1930"), Xamarin.Forms.Color.FromHex("#A2D71C"), "1", APP_CENTER_KEY_IOS, "RM", false, 0d, 0d);
+                return new Tenant(NAME, ENDERECO, URL, THEME, "logo.png", URL_HOME_PAGE, Device.RuntimePlatform, "", true, Xamarin.Forms.Color.FromHex("#0E1930"), Xamarin.Forms.Color.FromHex("#A2D71C"), APP_CENTER_KEY_ANDROID, APP_CENTER_KEY_IOS, "RM", false, 0d, 0d);
             }
         }
 
@@ -699,7 +699,7 @@ namespace Brivevio.Gestor.Forms.Common
             public static ITenant GetTenant()
             {
 
-                return new Tenant(NAME, ENDERECO, URL, THEME, "logo.png", URL_HOME_PAGE, Device.RuntimePlatform, "", true, Xamarin.Forms.Color.FromHex("#0E1930"), Xamarin.Forms.Color.FromHex("#A2D71C"), "1", APP_CENTER_KEY_IOS, "RM", false, 0d, 0d);
+                return new Tenant(NAME, ENDERECO, URL, THEME, "logo.png", URL_HOME_PAGE, Device.RuntimePlatform, "", true, Xamarin.Forms.Color.FromHex("#0E1930"), Xamarin.Forms.Color.FromHex("#A2D71C"), APP_CENTER_KEY_ANDROID, APP_CENTER_KEY_IOS, "RM", false, 0d, 0d);
             }
         }
 
@@ -717,7 +717,7 @@ namespace Brivevio.Gestor.Forms.Common
             public static ITenant GetTenant()
             {
 
-                return new Tenant(NAME, ENDERECO, URL, THEME, "logo.png", URL_HOME_PAGE, Device.RuntimePlatform, "", true, Xamarin.Forms.Color.FromHex("#0E1930"), Xamarin.Forms.Color.FromHex("#A2D71C"), "1", APP_CENTER_KEY_IOS, "RM", false, 0d, 0d);
+                return new Tenant(NAME, ENDERECO, URL, THEME, "logo.png", URL_HOME_PAGE, Device.RuntimePlatform, "", true, Xamarin.Forms.Color.FromHex("#0E1930"), Xamarin.Forms.Color.FromHex("#A2D71C"), APP_CENTER_KEY_ANDROID, APP_CENTER_KEY_IOS, "RM", false, 0d, 0d);
             }
         }
 
@@ -736,7 +736,7 @@ namespace Brivevio.Gestor.Forms.Common
             public static ITenant GetTenant()
             {
 
-                return new Tenant(NAME, ENDERECO, URL, THEME, "logo.png", URL_HOME_PAGE, Device.RuntimePlatform, "", true, Xamarin.Forms.Color.FromHex("#0E1930"), Xamarin.Forms.Color.FromHex("#A2D71C"), "1", APP_CENTER_KEY_IOS, "RM", false, 0d, 0d);
+                return new Tenant(NAME, ENDERECO, URL, THEME, "logo.png", URL_HOME_PAGE, Device.RuntimePlatform, "", true, Xamarin.Forms.Color.FromHex("#0E1930"), Xamarin.Forms.Color.FromHex("#A2D71C"), APP_CENTER_KEY_ANDROID, APP_CENTER_KEY_IOS, "RM", false, 0d, 0d);
             }
         }
 
@@ -754,7 +754,7 @@ namespace Brivevio.Gestor.Forms.Common
             public static ITenant GetTenant()
             {
 
-                return new Tenant(NAME, ENDERECO, URL, THEME, "logo.png", URL_HOME_PAGE, Device.RuntimePlatform, "", true, Xamarin.Forms.Color.FromHex("#0E1930"), Xamarin.Forms.Color.FromHex("#A2D71C"), "1", APP_CENTER_KEY_IOS, "RM", false, 0d, 0d);
+                return new Tenant(NAME, ENDERECO, URL, THEME, "logo.png", URL_HOME_PAGE, Device.RuntimePlatform, "", true, Xamarin.Forms.Color.FromHex("#0E1930"), Xamarin.Forms.Color.FromHex("#A2D71C"), APP_CENTER_KEY_ANDROID, APP_CENTER_KEY_IOS, "RM", false, 0d, 0d);
             }
         }
 
@@ -772,7 +772,7 @@ namespace Brivevio.Gestor.Forms.Common
             public static ITenant GetTenant()
             {
 
-                return new Tenant(NAME, ENDERECO, URL, THEME, "logo.png", URL_HOME_PAGE, Device.RuntimePlatform, "", true, Xamarin.Forms.Color.FromHex("#0E1930"), Xamarin.Forms.Color.FromHex("#A2D71C"), "1", APP_CENTER_KEY_IOS, "RM", false, 0d, 0d);
+                return new Tenant(NAME, ENDERECO, URL, THEME, "logo.png", URL_HOME_PAGE, Device.RuntimePlatform, "", true, Xamarin.Forms.Color.FromHex("#0E1930"), Xamarin.Forms.Color.FromHex("#A2D71C"), APP_CENTER_KEY_ANDROID, APP_CENTER_KEY_IOS, "RM", false, 0d, 0d);
             }
         }
 
@@ -790,7 +790,7 @@ namespace Brivevio.Gestor.Forms.Common
             public static ITenant GetTenant()
             {
 
-                return new Tenant(NAME, ENDERECO, URL, THEME, "logo.png", URL_HOME_PAGE, Device.RuntimePlatform, "", true, Xamarin.Forms.Color.FromHex("#E5590D"), Xamarin.Forms.Color.FromHex("#A2D71C"), "1", APP_CENTER_KEY_IOS, "RM", false, 0d, 0d);
+                return new Tenant(NAME, ENDERECO, URL, THEME, "logo.png", URL_HOME_PAGE, Device.RuntimePlatform, "", true, Xamarin.Forms.Color.FromHex("#E5590D"), Xamarin.Forms.Color.FromHex("#A2D71C"), APP_CENTER_KEY_ANDROID, APP_CENTER_KEY_IOS, "RM", false, 0d, 0d);
             }
         }
 
@@ -808,7 +808,7 @@ namespace Brivevio.Gestor.Forms.Common
             public static ITenant GetTenant()
             {
 
-                return new Tenant(NAME, ENDERECO, URL, THEME, "logo.png", URL_HOME_PAGE, Device.RuntimePlatform, "", true, Xamarin.Forms.Color.FromHex("#254E7F"), Xamarin.Forms.Color.FromHex("#A2D71C"), "1", APP_CENTER_KEY_IOS, "RM", false, 0d, 0d);
+                return new Tenant(NAME, ENDERECO, URL, THEME, "logo.png", URL_HOME_PAGE, Device.RuntimePlatform, "", true, Xamarin.Forms.Color.FromHex("#254E7F"), Xamarin.Forms.Color.FromHex("#A2D71C"), APP_CENTER_KEY_ANDROID, APP_CENTER_KEY_IOS, "RM", false, 0d, 0d);
             }
         }
 
@@ -826,7 +826,7 @@ namespace Brivevio.Gestor.Forms.Common
             public static ITenant GetTenant()
             {
 
-                return new Tenant(NAME, ENDERECO, URL, THEME, "logo.png", URL_HOME_PAGE, Device.RuntimePlatform, "", true, Xamarin.Forms.Color.FromHex("#0E1930"), Xamarin.Forms.Color.FromHex("#A2D71C"), "1", APP_CENTER_KEY_IOS, "RM", false, 0d, 0d);
+                return new Tenant(NAME, ENDERECO, URL, THEME, "logo.png", URL_HOME_PAGE, Device.RuntimePlatform, "", true, Xamarin.Forms.Color.FromHex("#0E1930"), Xamarin.Forms.Color.FromHex("#A2D71C"), APP_CENTER_KEY_ANDROID, APP_CENTER_KEY_IOS, "RM", false, 0d, 0d);
             }
         }
 
@@ -844,7 +844,7 @@ namespace Brivevio.Gestor.Forms.Common
             public static ITenant GetTenant()
             {
 
-                return new Tenant(NAME, ENDERECO, URL, THEME, "logo.png", URL_HOME_PAGE, Device.RuntimePlatform, "", true, Xamarin.Forms.Color.FromHex("#0E1930"), Xamarin.Forms.Color.FromHex("#A2D71C"), "1", APP_CENTER_KEY_IOS, "RM", false, 0d, 0d);
+                return new Tenant(NAME, ENDERECO, URL, THEME, "logo.png", URL_HOME_PAGE, Device.RuntimePlatform, "", true, Xamarin.Forms.Color.FromHex("#0E1930"), Xamarin.Forms.Color.FromHex("#A2D71C"), APP_CENTER_KEY_ANDROID, APP_CENTER_KEY_IOS, "RM", false, 0d, 0d);
             }
         }
 
@@ -862,7 +862,7 @@ namespace Brivevio.Gestor.Forms.Common
             public static ITenant GetTenant()
             {
 
-                Tenant tenant = new Tenant(NAME, ENDERECO, URL, THEME, "logo.png", URL_HOME_PAGE, Device.RuntimePlatform, "", true, Xamarin.Forms.Color.FromHex("#0E1930"), Xamarin.Forms.Color.FromHex("#A2D71C"), "1", APP_CENTER_KEY_IOS, "RM", false, -23.68192244644069, -46.6201005472379);
+                Tenant tenant = new Tenant(NAME, ENDERECO, URL, THEME, "logo.png", URL_HOME_PAGE, Device.RuntimePlatform, "", true, Xamarin.Forms.Color.FromHex("#0E1930"), Xamarin.Forms.Color.FromHex("#A2D71C"), APP_CENTER_KEY_ANDROID, APP_CENTER_KEY_IOS, "RM", false, -23.68192244644069, -46.6201005472379);
                 tenant.SetDefaultLocation(new Location(-23.68192244644069, -46.6201005472379));
                 return tenant;
             }
@@ -881,7 +881,7 @@ namespace Brivevio.Gestor.Forms.Common
             public static ITenant GetTenant()
             {
 
-                return new Tenant(NAME, ENDERECO, URL, THEME, "logo.png", URL_HOME_PAGE, Device.RuntimePlatform, "", true, Xamarin.Forms.Color.FromHex("#0E1930"), Xamarin.Forms.Color.FromHex("#A2D71C"), "1", "2", "RM", false, 0d, 0d);
+                return new Tenant(NAME, ENDERECO, URL, THEME, "logo.png", URL_HOME_PAGE, Device.RuntimePlatform, "", true, Xamarin.Forms.Color.FromHex("#0E1930"), Xamarin.Forms.Color.FromHex("#A2D71C"), APP_CENTER_KEY_ANDROID, APP_CENTER_KEY_IOS, "RM", false, 0d, 0d);
             }
         }
 
@@ -917,7 +917,7 @@ namespace Brivevio.Gestor.Forms.Common
             public static ITenant GetTenant()
             {
 
-                return new Tenant(NAME, ENDERECO, URL, THEME, "logo.png", URL_HOME_PAGE, Device.RuntimePlatform, "", true, Xamarin.Forms.Color.FromHex("#3F51B5"), Xamarin.Forms.Color.FromHex("#727272"), "1", APP_CENTER_KEY_IOS, "RM", false, 0d, 0d);
+                return new Tenant(NAME, ENDERECO, URL, THEME, "logo.png", URL_HOME_PAGE, Device.RuntimePlatform, "", true, Xamarin.Forms.Color.FromHex("#3F51B5"), Xamarin.Forms.Color.FromHex("#727272"), APP_CENTER_KEY_ANDROID, APP_CENTER_KEY_IOS, "RM", false, 0d, 0d);
             }
         }
 
@@ -935,7 +935,7 @@ namespace Brivevio.Gestor.Forms.Common
             public static ITenant GetTenant()
             {
 
-                return new Tenant(NAME, ENDERECO, URL, THEME, "logo.png", URL_HOME_PAGE, Device.RuntimePlatform, "", true, Xamarin.Forms.Color.FromHex("#2E2C71"), Xamarin.Forms.Color.FromHex("#F07128"), "1", APP_CENTER_KEY_IOS, "RM", false, 0d, 0d);
+                return new Tenant(NAME, ENDERECO, URL, THEME, "logo.png", URL_HOME_PAGE, Device.RuntimePlatform, "", true, Xamarin.Forms.Color.FromHex("#2E2C71"), Xamarin.Forms.Color.FromHex("#F07128"), APP_CENTER_KEY_ANDROID, APP_CENTER_KEY_IOS, "RM", false, 0d, 0d);
             }
         }
     }
