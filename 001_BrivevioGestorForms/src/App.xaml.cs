@@ -28,11 +28,11 @@ namespace Brivevio.Gestor.Forms
         private static Stopwatch stopWatch = new Stopwatch();
         public static double MAX_DISTANCE_GPS_METERS = 0.07;
 
-        public App(ITenant initializer)
+        public App(ITenant tenant)
         {
             this.RegisterDependencies();
             Xamarin.Forms.Application.Current.UserAppTheme = OSAppTheme.Light;
-            CurrentTenant = initializer;
+            CurrentTenant = tenant;
             InitializeComponent();
             InicializaDB();
             InitializeTenantPaint();
@@ -86,12 +86,12 @@ namespace Brivevio.Gestor.Forms
             return status;
         }
 
-        public App(ITenant initializer, string urlBrowser, string loginPushed, TipoLogin tipoLogin)
+        public App(ITenant tenant, string urlBrowser, string loginPushed, TipoLogin tipoLogin)
         {
             this.RegisterDependencies();
             Xamarin.Forms.Application.Current.UserAppTheme = OSAppTheme.Light;
 
-            CurrentTenant = initializer;
+            CurrentTenant = tenant;
             Helpers.URL_ABRIR_PUSH = urlBrowser;
             var isIOS = Device.RuntimePlatform == Device.iOS;
             InitializeComponent();
@@ -240,7 +240,7 @@ namespace Brivevio.Gestor.Forms
             var homePage = Shell.Current.CurrentPage as HomePage;
             homePage.ResetaWebView();
             Helpers.UsuarioLogado = null;
-            headerView.ChangeToobarIconsVisibility(false, false, false);
+            headerView.ChangeToolbarIconsVisibility(false, false, false);
         }
 
         public async void ShowGerenciamentoDeContas()

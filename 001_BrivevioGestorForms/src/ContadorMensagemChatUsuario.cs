@@ -70,7 +70,7 @@ namespace Brivevio.Gestor.Forms
         public string  RetornoOriginal { get => _retornoOriginal; }
         public int QuantidadeMensagemPorUsuario { get => _quantidadeMensagemPorUsuario; }
 
-        public bool TemRegistristro()
+        public bool TemRegistro()
         {
             return _quantidadeMensagemPorUsuario > 0;
         }

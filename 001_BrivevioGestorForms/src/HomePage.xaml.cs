@@ -202,7 +202,7 @@ namespace Brivevio.Gestor.Forms
             //Reseta usuário logado.
             Helpers.UsuarioLogado = null;
 
-            App.headerView.ChangeToobarIconsVisibility(false, false, false);
+            App.headerView.ChangeToolbarIconsVisibility(false, false, false);
         }
 
         public void ClearToolBar()

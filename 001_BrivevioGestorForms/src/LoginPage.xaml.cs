@@ -17,7 +17,7 @@ namespace Brivevio.Gestor.Forms
         public event Action<Usuario> OnSenhaAlterar;
         Task _taskToken;
         string _url;
-        bool LoginAtuomatico;
+        bool LoginAutomatico;
         bool _adicionaConta;
         int _sessaoExpiradaorigem;
         readonly ILoginService loginService;
@@ -144,9 +144,9 @@ namespace Brivevio.Gestor.Forms
             rdbAluno.IsChecked = usuario.Tipo == TipoLogin.Aluno;
             txtUsuario.Text = usuario.Login;
             txtSenha.Text = usuario.Senha;
-            LoginAtuomatico = true;
-            stControles.IsVisible = !LoginAtuomatico;
-            stAguarde.IsVisible = LoginAtuomatico;
+            LoginAutomatico = true;
+            stControles.IsVisible = !LoginAutomatico;
+            stAguarde.IsVisible = LoginAutomatico;
         }
 
         void rdbAluno_CheckedChanged(System.Object sender, Xamarin.Forms.CheckedChangedEventArgs e)
@@ -174,7 +174,7 @@ namespace Brivevio.Gestor.Forms
         {
             Device.BeginInvokeOnMainThread(() =>
             {
-                if (LoginAtuomatico && !_adicionaConta)
+                if (LoginAutomatico && !_adicionaConta)
                 {
                     btnLogin.IsEnabled = false;
                     EfetuaLogin();

@@ -110,7 +110,7 @@ namespace Brivevio.Gestor.Tests
 
             var cursos = service.ObtemMatriculasAsync("1001", senha, stale).Result;
             Assert.Equal(501, cursos.dados.Single().idMatricula);
-            var carteirinha = service.ObtemCerteirinhaAsync(senha, "501", "stale").Result;
+            var carteirinha = service.ObtemCarteirinhaAsync(senha, "501", "stale").Result;
             Assert.Equal("Ana Beatriz Souza", carteirinha.dados.dadosAluno.nome);
             Assert.StartsWith("%PDF", Encoding.ASCII.GetString(service.DownloadFileAsync("501", senha, "stale").Result, 0, 4));
             Assert.Equal(0x89, service.DownloadFileAsync("501", senha, "stale", "PNG").Result[0]);
@@ -122,7 +122,7 @@ namespace Brivevio.Gestor.Tests
             Assert.Equal(4, log.Split('\n').Count(l => l.Contains("loginXML 1001 -> 200")));
 
             // a wrong password is refused without WWW-Authenticate: no new login, the refusal is returned
-            Assert.Null(service.ObtemCerteirinhaAsync("errada", "501", stale).Result);
+            Assert.Null(service.ObtemCarteirinhaAsync("errada", "501", stale).Result);
             Assert.DoesNotContain("loginXML", phone.Run("show"));
         }
     }

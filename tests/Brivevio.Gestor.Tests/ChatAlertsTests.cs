@@ -88,14 +88,14 @@ namespace Brivevio.Gestor.Tests
             DependencyService.RegisterSingleton<IBadge>(badge);
 
             var contador = new ContadorMensagemChatUsuario(new Usuario { Login = "1001", QtdMensagemChat = "2" });
-            Assert.True(contador.TemRegistristro());
+            Assert.True(contador.TemRegistro());
             contador.AtualizaBadge("5");
             contador.AtualizaBadge("0");
             Assert.Equal(new[] { "5", "clear" }, badge.Calls);
 
             var semChat = new ContadorMensagemChatUsuario(new Usuario { Login = "resp.marcos", QtdMensagemChat = "NAO_USA" });
             Assert.True(semChat.Desligado());
-            Assert.False(semChat.TemRegistristro());
+            Assert.False(semChat.TemRegistro());
             semChat.AtualizaBadge("NAO_USA");
             Assert.Equal("clear", badge.Calls[^1]);
             Assert.Equal("0", new ContadorMensagemChatUsuario().ObtemQtdeChat().Result);

@@ -6,7 +6,7 @@ namespace Brivevio.Gestor.Forms.Common
 { 
     public class Tenant : ITenant
     {
-        Location PhisycalLocation;
+        Location PhysicalLocation;
 
         public Tenant(string nome, string endereco,   string urlService, string thema,
                       string nomeLogo, string uRLHomePage, string plataforma, string textoDescritivo, bool temLicensaPush,
@@ -28,7 +28,7 @@ namespace Brivevio.Gestor.Forms.Common
             AppCenterKeyiOS = appCenterKeyiOS;
             UseGPSLocation = useGPSLocation;
             UsuarioPlaceHolderText = usuarioPlaceHolderText;
-            PhisycalLocation = new Location(Lat, Lon);
+            PhysicalLocation = new Location(Lat, Lon);
         }
 
         public string Nome { get; private set; }
@@ -63,10 +63,10 @@ namespace Brivevio.Gestor.Forms.Common
 
         public Location GetLocation()
         {
-            return PhisycalLocation;
+            return PhysicalLocation;
         }
         public void SetDefaultLocation(Location location) {
-            PhisycalLocation = location;
+            PhysicalLocation = location;
         }
 
     }

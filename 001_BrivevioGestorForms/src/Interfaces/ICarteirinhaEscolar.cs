@@ -7,7 +7,7 @@ namespace Brivevio.Gestor.Forms.Interfaces
     public interface ICarteirinhaEscola
     {
         Task<Cursos> ObtemMatriculasAsync(string rmAluno, string senha, string token);
-        Task<Carteirinha> ObtemCerteirinhaAsync(string senha, string matricula, string token);
+        Task<Carteirinha> ObtemCarteirinhaAsync(string senha, string matricula, string token);
 
         //Converte para Byte[]
         Task<byte[]> DownloadFileAsync(string matricula, string senha, string token, string tipo = "PDF");

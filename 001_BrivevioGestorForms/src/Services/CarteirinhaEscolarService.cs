@@ -34,7 +34,7 @@ namespace Brivevio.Gestor.Forms.Services
                 throw;
             }
         }
-        public async Task<Carteirinha> ObtemCerteirinhaAsync(string senha, string matricula, string token)
+        public async Task<Carteirinha> ObtemCarteirinhaAsync(string senha, string matricula, string token)
         {
             try
             {

@@ -100,7 +100,7 @@ public partial class CarteiraEstudandePage : ContentPage
                         return;
 
                     _cursoSelecionado = matriculaSelecionada;
-                    var doc = await carteirinhaService.ObtemCerteirinhaAsync(senhaSha1,
+                    var doc = await carteirinhaService.ObtemCarteirinhaAsync(senhaSha1,
                         matriculaSelecionada.idMatricula.ToString(), aluno.TokenCarteirinha);
 
                     if (doc == null)

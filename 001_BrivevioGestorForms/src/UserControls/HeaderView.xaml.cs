@@ -90,7 +90,7 @@ namespace Brivevio.Gestor.Forms.UserControls
         {
             ChangeImage(usuario.QtdMensagemChat);
             this.lblName.Dispatcher.BeginInvokeOnMainThread(() => lblName.Text = "Olá, " + usuario.NomeUsuario);
-            ChangeToobarIconsVisibility(true, usuario.ExibeCarteirinha, usuario.ExibeIconeAppRetiradaAluno);
+            ChangeToolbarIconsVisibility(true, usuario.ExibeCarteirinha, usuario.ExibeIconeAppRetiradaAluno);
         }
 
         private void ChangeImage(string qtdMensagemChat)
@@ -117,7 +117,7 @@ namespace Brivevio.Gestor.Forms.UserControls
         /// <summary>
         /// Alerts, student card and QR icons are toggled separately. The chat icon is not affected.
         /// </summary>
-        public void ChangeToobarIconsVisibility(bool show, bool showCarteirinha, bool showIconeRetiraAluno)
+        public void ChangeToolbarIconsVisibility(bool show, bool showCarteirinha, bool showIconeRetiraAluno)
         {
             lblName.Text = string.Empty;
 

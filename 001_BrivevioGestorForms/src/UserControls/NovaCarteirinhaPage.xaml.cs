@@ -113,7 +113,7 @@ namespace Brivevio.Gestor.Forms.UserControls
 
                         //carrega a carteirinha
                         Carteirinha doc = await carteirinhaService
-                            .ObtemCerteirinhaAsync(senhaSha1, aluSelect.idMatricula.ToString(), aluno.TokenCarteirinha);
+                            .ObtemCarteirinhaAsync(senhaSha1, aluSelect.idMatricula.ToString(), aluno.TokenCarteirinha);
 
                         if (doc is null)
                         {

@@ -53,11 +53,11 @@ namespace Brivevio.Gestor.Droid.Push
 				{
                     if ( contadorBadge <= 0)
 					{
-                        if(!ContadorMensagemChatUsuario.TemRegistristro())
+                        if(!ContadorMensagemChatUsuario.TemRegistro())
 						{
                             ContadorMensagemChatUsuario.Desligado();
                         }
-                        if (ContadorMensagemChatUsuario.TemRegistristro())
+                        if (ContadorMensagemChatUsuario.TemRegistro())
                         {
                             contadorBadge = ContadorMensagemChatUsuario.QuantidadeMensagemPorUsuario;
                         }
