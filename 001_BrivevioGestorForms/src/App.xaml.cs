@@ -93,7 +93,6 @@ namespace Brivevio.Gestor.Forms
 
             CurrentTenant = tenant;
             Helpers.URL_ABRIR_PUSH = urlBrowser;
-            var isIOS = Device.RuntimePlatform == Device.iOS;
             InitializeComponent();
             InicializaDB();
             InitializeTenantPaint();
@@ -110,7 +109,7 @@ namespace Brivevio.Gestor.Forms
 
         private void RegisterDependencies()
         {
-            DependencyService.Register<ILoginService, LoginService>(); ;
+            DependencyService.Register<ILoginService, LoginService>();
             DependencyService.Register<ICarteirinhaEscola, CarteirinhaEscolarService>();
         }
         private static void FecharCommand()

@@ -18,11 +18,9 @@ namespace Brivevio.Gestor.Forms
         public ContadorMensagemChatUsuario(Usuario usuarioLogado)
         {          
             _usuarioLogado = usuarioLogado;
-            var qtdMensagemChatPorUsuario = 0;
             if(usuarioLogado != null)
             {
-                int.TryParse(usuarioLogado.QtdMensagemChat, out qtdMensagemChatPorUsuario);
-                _quantidadeMensagemPorUsuario = qtdMensagemChatPorUsuario;
+                int.TryParse(usuarioLogado.QtdMensagemChat, out _quantidadeMensagemPorUsuario);
                 _retornoOriginal = usuarioLogado.QtdMensagemChat;
             }            
         }

@@ -19,8 +19,7 @@ namespace Brivevio.Gestor.Forms
 
 		public static string getLogoffUrl()
 		{
-			string url = string.Format("{0}/login/logoff.ge", App.CurrentTenant.UrlService);
-			return url;
+			return string.Format("{0}/login/logoff.ge", App.CurrentTenant.UrlService);
 		}
 
 		public static string getHomeUrl(Usuario usuario)
@@ -28,7 +27,7 @@ namespace Brivevio.Gestor.Forms
 			if (usuario == null) { throw new System.Exception("Você esta tentando entrar com um usuário inválido."); }
 			var urlAccess = usuario.Tipo == TipoLogin.Aluno ? "/aluno/loginAuto.faces?" : "/admin?";
             var corpo = usuario.Tipo == TipoLogin.Aluno ? "ra" : "usuario";
-            var pass = CryptHelper.CreateSha(usuario.Senha).ToString();
+            var pass = CryptHelper.CreateSha(usuario.Senha);
             var url = String.Format("{0}{1}={2}&senhaCodificada={3}&app=1", urlAccess, corpo, usuario.Login, pass);
 			return App.CurrentTenant.UrlService + url;
 		}
@@ -38,7 +37,7 @@ namespace Brivevio.Gestor.Forms
 			if (usuario == null) { throw new System.Exception("Você esta tentando entrar com um usuário inválido."); }
 			var urlAccess = usuario.Tipo == TipoLogin.Aluno ? "/aluno/loginAuto.faces?" : "/admin/chat?";
 			var corpo = usuario.Tipo == TipoLogin.Aluno ? "ra" : "usuario";
-			var pass = CryptHelper.CreateSha(usuario.Senha).ToString();
+			var pass = CryptHelper.CreateSha(usuario.Senha);
 			var destino = usuario.Tipo == TipoLogin.Aluno ? "chat" : "";
 			var url = String.Format("{0}{1}={2}&senhaCodificada={3}&destino={4}&app=1", urlAccess, corpo, usuario.Login, pass, destino);
 			return App.CurrentTenant.UrlService + url;
@@ -48,7 +47,7 @@ namespace Brivevio.Gestor.Forms
 		{
 			var urlAccess = usuario.Tipo == TipoLogin.Aluno ? "/aluno.ge" : "/colaborador.ge";
 			var corpo = usuario.Tipo == TipoLogin.Aluno ? "ra" : "usuario";
-			var pass = CryptHelper.CreateSha(usuario.Senha).ToString();
+			var pass = CryptHelper.CreateSha(usuario.Senha);
 			var tokenInfo = WebUtility.UrlEncode(TOKEN);
 			var url = String.Format("/login{0}?action=listNotificacoes&{1}={2}&senha={3}&token={4}&plataforma={5}", urlAccess, corpo, usuario.Login, pass, tokenInfo, App.CurrentTenant.Plataforma);
 			return App.CurrentTenant.UrlService + url;
@@ -86,8 +85,7 @@ namespace Brivevio.Gestor.Forms
                 using (StringReader reader = new StringReader (xml))
 				using (XmlReader xmlReader = XmlReader.Create(reader, new XmlReaderSettings { DtdProcessing = DtdProcessing.Ignore, XmlResolver = null }))
 				{
-                    var t = typeof(List<Notificacao>);
-                    XmlSerializer deser = new XmlSerializer(t, xRoot);
+                    XmlSerializer deser = new XmlSerializer(typeof(List<Notificacao>), xRoot);
 					listaAvisos = (List<Notificacao>)deser.Deserialize(xmlReader);
 				}
 

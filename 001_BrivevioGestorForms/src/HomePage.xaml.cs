@@ -35,8 +35,6 @@ namespace Brivevio.Gestor.Forms
         public HomePage()
         {
             InitializeComponent();
-            System.Diagnostics.Stopwatch sw = new System.Diagnostics.Stopwatch();
-            sw.Start();
             try
             {
                 web.Navigated += Web_Navigated;
@@ -95,10 +93,6 @@ namespace Brivevio.Gestor.Forms
             catch (Exception){
 
             }
-
-            sw.Stop();
-
-            var delta = sw.Elapsed;
         }
 
         public async Task<bool> VerificaSeTrocouASenha(Usuario usuario)
@@ -248,8 +242,6 @@ namespace Brivevio.Gestor.Forms
 
                 }
 
-                UsuarioRespository usuarioRespository = new UsuarioRespository();
-
                 var trocouASenha = await VerificaSeTrocouASenha(usuarioLogado);
 
                 //Se foi necessario trocar a senha, navego na página.
@@ -269,11 +261,8 @@ namespace Brivevio.Gestor.Forms
                 {
                     Device.BeginInvokeOnMainThread(() =>
                     {
-                        //Pega a URL.
-                        string myURL = url;
-
                         //Navega para url configurada.
-                        web.Source = new Uri(myURL);
+                        web.Source = new Uri(url);
 
                         //Adiciona Web na Página
                         Content = web;

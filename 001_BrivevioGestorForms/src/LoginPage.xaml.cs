@@ -21,7 +21,7 @@ namespace Brivevio.Gestor.Forms
         bool _adicionaConta;
         int _sessaoExpiradaorigem;
         readonly ILoginService loginService;
-        private int _selectedTipoAcesso;
+        private TipoLogin _selectedTipoAcesso;
         private bool usedForSenhaAlterada;
 
         public LoginPage(Usuario usuario, bool usedForSenhaAlterada = false)
@@ -151,13 +151,13 @@ namespace Brivevio.Gestor.Forms
 
         void rdbAluno_CheckedChanged(System.Object sender, Xamarin.Forms.CheckedChangedEventArgs e)
         {
-            _selectedTipoAcesso = 1;
+            _selectedTipoAcesso = TipoLogin.Aluno;
             ChangePlaceholderText();
         }
 
         void rdbProfessor_CheckedChanged(System.Object sender, Xamarin.Forms.CheckedChangedEventArgs e)
         {
-            _selectedTipoAcesso = 0;
+            _selectedTipoAcesso = TipoLogin.Professor;
             ChangePlaceholderText();
         }
 
@@ -210,7 +210,7 @@ namespace Brivevio.Gestor.Forms
                 await RequestPermissions.CheckReadingAndWritingAsync();
                 await RequestPermissions.OnCheckPermissionNotifications();
 
-                TipoLogin acessoTipo = (TipoLogin)_selectedTipoAcesso;
+                TipoLogin acessoTipo = _selectedTipoAcesso;
 
                 wait.IsVisible = true;
                 var result = await loginService.EfetuaLoginAsync(txtUsuario.Text.Trim(), txtSenha.Text.Trim(), txtSenha.Text.Trim(), acessoTipo);

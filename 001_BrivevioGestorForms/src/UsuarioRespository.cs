@@ -48,9 +48,7 @@ namespace Brivevio.Gestor.Forms
 
         public ObservableCollection<Usuario> ListarTodos()
         {
-            ObservableCollection<Usuario> listaUsuario;
-            listaUsuario = new ObservableCollection<Usuario>(_conexao.Table<Usuario>().ToList());
-            return listaUsuario;
+            return new ObservableCollection<Usuario>(_conexao.Table<Usuario>().ToList());
         }
        
         public void SetUltimoLogin(Usuario usuarioLogado)

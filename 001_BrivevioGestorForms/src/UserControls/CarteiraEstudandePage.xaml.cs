@@ -48,14 +48,12 @@ public partial class CarteiraEstudandePage : ContentPage
     {
         try
         {
-            var loginService = DependencyService.Get<ILoginService>();
-
             var aluno = Helpers.UsuarioLogado;
 
             _token = aluno.TokenCarteirinha;
 
 
-            var senhaSha1 = CryptHelper.CreateSha(Helpers.UsuarioLogado.Senha).ToString();
+            var senhaSha1 = CryptHelper.CreateSha(Helpers.UsuarioLogado.Senha);
 
 
             var login = Helpers.UsuarioLogado.Login.ToUpper();
@@ -272,7 +270,7 @@ public partial class CarteiraEstudandePage : ContentPage
             wait.IsRunning = true;
             stkAguarde.IsVisible = true;
 
-            var senhaSha1 = CryptHelper.CreateSha(Helpers.UsuarioLogado.Senha).ToString();
+            var senhaSha1 = CryptHelper.CreateSha(Helpers.UsuarioLogado.Senha);
 
             var bytes = await carteirinhaService.DownloadFileAsync(_cursoSelecionado.idMatricula.ToString(), senhaSha1,
                 _token, "PDF");

@@ -54,13 +54,11 @@ namespace Brivevio.Gestor.Forms.UserControls
         {
             try
             {
-                var loginService = DependencyService.Get<ILoginService>();
                 var aluno = Helpers.UsuarioLogado;
 
                 _token = aluno.TokenCarteirinha;
 
-                var senhaSha1 = CryptHelper.CreateSha(Helpers.UsuarioLogado.Senha)
-                    .ToString();
+                var senhaSha1 = CryptHelper.CreateSha(Helpers.UsuarioLogado.Senha);
 
                 string login = Helpers.UsuarioLogado.Login.ToUpper();
 
@@ -329,8 +327,7 @@ namespace Brivevio.Gestor.Forms.UserControls
 
                 wait.IsRunning = true;
 
-                var senhaSha1 = CryptHelper.CreateSha(Helpers.UsuarioLogado.Senha)
-                    .ToString();
+                var senhaSha1 = CryptHelper.CreateSha(Helpers.UsuarioLogado.Senha);
 
                 var bytes = await carteirinhaService
                     .DownloadFileAsync(_cursoSelecionado.idMatricula.ToString(),
