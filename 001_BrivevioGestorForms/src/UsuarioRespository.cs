@@ -17,33 +17,33 @@ namespace Brivevio.Gestor.Forms
             _conexao = new SQLiteConnection(Path.Combine(databasePath.DiretorioDb, "Brivevio.db3"), true);
         }
 
-        public void Insert(Usuario contato)
+        public void Insert(Usuario usuario)
         {
-            var existeUsuario = _conexao.Table<Usuario>().Where(s => s.Login.ToLower() == contato.Login.ToLower() && s.Tipo == contato.Tipo).FirstOrDefault();
+            var existeUsuario = _conexao.Table<Usuario>().Where(s => s.Login.ToLower() == usuario.Login.ToLower() && s.Tipo == usuario.Tipo).FirstOrDefault();
             if (existeUsuario != null)
             {
-                existeUsuario.Foto = contato.Foto;
-                existeUsuario.NomeUsuario = contato.NomeUsuario;
-                existeUsuario.Login = contato.Login;
-                existeUsuario.Senha = contato.Senha;
+                existeUsuario.Foto = usuario.Foto;
+                existeUsuario.NomeUsuario = usuario.NomeUsuario;
+                existeUsuario.Login = usuario.Login;
+                existeUsuario.Senha = usuario.Senha;
 
                 _conexao.Update(existeUsuario);
             }
             else
             {
-                _conexao.Insert(contato);
+                _conexao.Insert(usuario);
             }
 
         }
 
-        public void Update(Usuario contato)
+        public void Update(Usuario usuario)
         {
-            _conexao.Update(contato);
+            _conexao.Update(usuario);
         }
 
-        public void Delete(Usuario contato)
+        public void Delete(Usuario usuario)
         {
-            _conexao.Delete(contato);
+            _conexao.Delete(usuario);
         }
 
         public ObservableCollection<Usuario> ListarTodos()

@@ -308,11 +308,11 @@ public partial class CarteiraEstudandePage : ContentPage
 
     private void TapGestureRecognizer_Tapped(object sender, EventArgs e)
     {
-        flipedView2.Dispatcher.BeginInvokeOnMainThread(() =>
+        flipedView.Dispatcher.BeginInvokeOnMainThread(() =>
         { 
-            flipedView2.IsFlipped = !flipedView2.IsFlipped;
+            flipedView.IsFlipped = !flipedView.IsFlipped;
 
-            if (flipedView2.IsFlipped)
+            if (flipedView.IsFlipped)
             {
                 btnDownload.IsVisible = false;
 

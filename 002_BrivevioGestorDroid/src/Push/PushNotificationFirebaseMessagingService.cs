@@ -45,11 +45,11 @@ namespace Brivevio.Gestor.Droid.Push
 
             try
             {
-                var x = 0;
-                var teste = "";
-                message.Data.TryGetValue("badge", out teste);
+                var quantidade = 0;
+                var badge = "";
+                message.Data.TryGetValue("badge", out badge);
 
-                if (int.TryParse(teste, out x))
+                if (int.TryParse(badge, out quantidade))
 				{
                     if ( contadorBadge <= 0)
 					{
@@ -62,8 +62,8 @@ namespace Brivevio.Gestor.Droid.Push
                             contadorBadge = ContadorMensagemChatUsuario.QuantidadeMensagemPorUsuario;
                         }
                     }
-                    CrossBadge.Current.SetBadge(contadorBadge + x);
-                    Log.Debug(TAG, $"Setou o Badge " + contadorBadge.ToString() + x.ToString(), "OnMessageReceived", TAG);
+                    CrossBadge.Current.SetBadge(contadorBadge + quantidade);
+                    Log.Debug(TAG, $"Setou o Badge " + contadorBadge.ToString() + quantidade.ToString(), "OnMessageReceived", TAG);
                     
 
                 }

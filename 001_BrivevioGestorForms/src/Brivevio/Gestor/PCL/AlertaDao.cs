@@ -19,11 +19,11 @@ namespace Brivevio.Gestor.PCL
             _conexao = new SQLiteConnection(Path.Combine(folderPath.DiretorioDb, @"Brivevio.db3"), true);
         }
 
-        public void Insert(Alerta contato)
+        public void Insert(Alerta alerta)
         {
-            if (_conexao.Table<Alerta>().Where(s => s.Titulo == contato.Titulo && s.Texto == contato.Texto).Any())
+            if (_conexao.Table<Alerta>().Where(s => s.Titulo == alerta.Titulo && s.Texto == alerta.Texto).Any())
                 return;
-            _conexao.Insert(contato);
+            _conexao.Insert(alerta);
         }
 
         public void Update(Alerta alerta)
@@ -44,9 +44,9 @@ namespace Brivevio.Gestor.PCL
                 _conexao.Delete(item);
         }
 
-        public void DeleteAll(Usuario alerta)
+        public void DeleteAll(Usuario usuario)
         {
-            List<Alerta> linhas = _conexao.Table<Alerta>().Where(a => a.Destinatario == alerta.Login).ToList();
+            List<Alerta> linhas = _conexao.Table<Alerta>().Where(a => a.Destinatario == usuario.Login).ToList();
             foreach (Alerta item in linhas)
                 _conexao.Delete(item);
         }
